@@ -1,0 +1,14 @@
+namespace ZendaRa
+{
+    /// <summary>
+    /// Values are implicit, so inserting a member shifts every later value.
+    /// </summary>
+    public enum ClaimTimerType
+    {
+        DailyGift,
+        RecruitingRefresh,
+        SpecialReward,
+        SpecialRewardPeriod,
+    }
+
+}
