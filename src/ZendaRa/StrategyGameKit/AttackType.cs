@@ -8,5 +8,6 @@ namespace ZendaRa.StrategyGameKit
         NormalAttack,   //普通攻击
         Skill,          //技能
         PassiveAttack,  //被动攻击
+        NONE,
     }
 }

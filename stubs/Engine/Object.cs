@@ -1,0 +1,383 @@
+// Stand-in for the Unity engine (UnityEngine): Object, GameObject, Component, Behaviour,
+// MonoBehaviour and ScriptableObject. No rendering; EngineHost runs the frame loop.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        static int nextInstanceId;
+        readonly int instanceId = ++nextInstanceId;
+        string objectName = "";
+        internal bool destroyed;
+
+        public string name
+        {
+            get { return GetObjectName(); }
+            set { SetObjectName(value); }
+        }
+
+        internal virtual string GetObjectName() { return objectName; }
+        internal virtual void SetObjectName(string value) { objectName = value; }
+
+        public int GetInstanceID() { return instanceId; }
+
+        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool an = IsNull(a), bn = IsNull(b);
+            if (an || bn) return an && bn;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+
+        public static implicit operator bool(Object o) { return !IsNull(o); }
+
+        public override bool Equals(object other)
+        {
+            var o = other as Object;
+            if (other != null && o == null) return false;
+            return this == o;
+        }
+
+        public override int GetHashCode() { return instanceId; }
+
+        public override string ToString() { return name; }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+
+        public static void Destroy(Object obj, float t)
+        {
+            if (IsNull(obj)) return;
+            EngineHost.ScheduleDestroy(obj, t);
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsNull(obj)) return;
+            EngineHost.DestroyNow(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            var go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)EngineHost.Clone(original, null, false);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return EngineHost.Clone(original, null, false);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)EngineHost.Clone(original, parent, false);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
+        {
+            return (T)EngineHost.Clone(original, parent, worldPositionStays);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            var clone = (T)EngineHost.Clone(original, null, false);
+            var t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
+            if (t != null) { t.position = position; t.rotation = rotation; }
+            return clone;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (var go in EngineHost.SceneObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (var c in go.components)
+                    if (c is T) return (T)(object)c;
+            }
+            return null;
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool activeField = true;
+        internal bool isPrefab;
+        internal bool dontDestroyOnLoad;
+
+        public int layer;
+        public string tag = "Untagged";
+
+        public GameObject() : this("New Game Object") { }
+
+        public GameObject(string name) : this(name, false) { }
+
+        internal GameObject(string name, bool prefab)
+        {
+            isPrefab = prefab;
+            this.name = name;
+            var rt = new RectTransform();
+            rt.go = this;
+            components.Add(rt);
+            EngineHost.Register(this);
+        }
+
+        public Transform transform { get { return (Transform)components[0]; } }
+
+        public GameObject gameObject { get { return this; } }
+
+        public bool activeSelf { get { return activeField; } }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                for (var t = transform; t != null; t = t.parentField)
+                {
+                    if (!t.go.activeField || t.go.destroyed) return false;
+                    if (t.parentField == null && t.go.isPrefab) return false;
+                }
+                return true;
+            }
+        }
+
+        public void SetActive(bool value)
+        {
+            if (activeField == value) return;
+            activeField = value;
+            EngineHost.RefreshTree(this);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+
+        public Component AddComponent(Type type)
+        {
+            var c = EngineHost.CreateComponent(this, type);
+            EngineHost.Refresh(c);
+            return c;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (var c in components)
+                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            return null;
+        }
+
+        public T[] GetComponents<T>()
+        {
+            return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (var t = transform; t != null; t = t.parentField)
+            {
+                var c = t.go.GetComponent(typeof(T));
+                if (c != null) return (T)(object)c;
+            }
+            return default(T);
+        }
+
+        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            var all = GetComponentsInChildren<T>(includeInactive);
+            return all.Length > 0 ? all[0] : default(T);
+        }
+
+        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            var list = new List<T>();
+            foreach (var go in EngineHost.Subtree(this))
+                if (includeInactive || go.activeInHierarchy)
+                    list.AddRange(go.GetComponents<T>());
+            return list.ToArray();
+        }
+
+        public bool CompareTag(string value) { return tag == value; }
+
+        public static GameObject Find(string name)
+        {
+            foreach (var go in EngineHost.SceneObjects())
+                if (go.name == name && go.activeInHierarchy) return go;
+            return null;
+        }
+
+        public static GameObject FindWithTag(string value)
+        {
+            foreach (var go in EngineHost.SceneObjects())
+                if (go.tag == value && go.activeInHierarchy) return go;
+            return null;
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject go;
+        internal bool awoken;
+
+        public GameObject gameObject { get { return go; } }
+        public Transform transform { get { return go.transform; } }
+
+        public string tag { get { return go.tag; } set { go.tag = value; } }
+
+        internal override string GetObjectName() { return go != null ? go.name : base.GetObjectName(); }
+        internal override void SetObjectName(string value) { if (go != null) go.name = value; else base.SetObjectName(value); }
+
+        public T GetComponent<T>() { return go.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return go.GetComponent(type); }
+        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
+        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(false); }
+        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public bool CompareTag(string value) { return go.tag == value; }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool enabledField = true;
+        internal bool live;
+
+        public bool enabled
+        {
+            get { return enabledField; }
+            set
+            {
+                if (enabledField == value) return;
+                enabledField = value;
+                EngineHost.Refresh(this);
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return live; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool started;
+        internal readonly List<Coroutine> coroutines = new List<Coroutine>();
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            var co = new Coroutine(this, routine);
+            coroutines.Add(co);
+            EngineHost.Advance(co);
+            return co;
+        }
+
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            var m = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            if (m == null) throw new MissingMethodException(GetType().Name, methodName);
+            var routine = (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value });
+            var co = StartCoroutine(routine);
+            co.methodName = methodName;
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            if (routine != null) { routine.done = true; coroutines.Remove(routine); }
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            foreach (var co in coroutines.ToArray())
+                if (co.methodName == methodName) StopCoroutine(co);
+        }
+
+        public void StopAllCoroutines()
+        {
+            foreach (var co in coroutines) co.done = true;
+            coroutines.Clear();
+        }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject
+        {
+            var so = (T)Activator.CreateInstance(typeof(T), true);
+            EngineHost.CallMethod(so, "OnEnable");
+            return so;
+        }
+    }
+
+    public class YieldInstruction { }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal string methodName;
+        internal bool done;
+        internal object waitingOn;
+        internal float resumeTime;
+        internal int yieldFrame;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
+        {
+            this.owner = owner;
+            stack.Push(routine);
+        }
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
+
+    [AttributeUsage(AttributeTargets.Class)]
+    public sealed class DisallowMultipleComponent : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class RequireComponent : Attribute
+    {
+        public readonly Type m_Type0;
+        public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HideInInspector : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute { }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+}

@@ -1,0 +1,261 @@
+// Stand-in for the Unity engine (UnityEngine): Time, Input, Screen, Application, PlayerPrefs
+// (kept in a file under the data folder), Debug and WWW.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float time { get; private set; }
+        public static float deltaTime { get; private set; }
+        public static float unscaledTime { get; private set; }
+        public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
+        public static float fixedDeltaTime = 0.02f;
+        public static float timeScale = 1f;
+        public static int frameCount { get; private set; }
+        public static float realtimeSinceStartup { get { return unscaledTime; } }
+
+        internal static void Advance()
+        {
+            frameCount++;
+            deltaTime = EngineHost.FrameTime * timeScale;
+            time += deltaTime;
+            unscaledTime += EngineHost.FrameTime;
+        }
+
+        internal static void Reset()
+        {
+            time = deltaTime = unscaledTime = 0;
+            frameCount = 0;
+            timeScale = 1f;
+        }
+    }
+
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+
+    public static class Input
+    {
+        static bool held;
+        static int downFrame = -1, upFrame = -1;
+        static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
+
+        internal static void Press() { held = true; downFrame = Time.frameCount + 1; }
+        internal static void Release() { held = false; upFrame = Time.frameCount + 1; }
+        internal static void KeyDown(KeyCode key) { keyFrames[key] = Time.frameCount + 1; }
+
+        internal static void Reset()
+        {
+            held = false;
+            downFrame = upFrame = -1;
+            keyFrames.Clear();
+        }
+
+        public static bool GetMouseButton(int button) { return button == 0 && held; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Time.frameCount; }
+        public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Time.frameCount; }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            int frame;
+            return keyFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
+        }
+
+        public static Vector3 mousePosition { get { return Vector3.zero; } }
+    }
+
+    public static class Screen
+    {
+        public static int width { get { return Settings.Int("SCREEN_WIDTH", 1280); } }
+        public static int height { get { return Settings.Int("SCREEN_HEIGHT", 720); } }
+    }
+
+    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
+
+    public enum SystemLanguage
+    {
+        Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23,
+        Portuguese = 28, Russian = 30, Spanish = 34, Thai = 36, Turkish = 37, ChineseSimplified = 40,
+        ChineseTraditional = 41, Unknown = 42,
+    }
+
+    public static class Application
+    {
+        static string BaseDir
+        {
+            get { return Path.GetDirectoryName(new Uri(typeof(Application).Assembly.CodeBase).LocalPath); }
+        }
+
+        public static string dataPath { get { return BaseDir; } }
+
+        public static string persistentDataPath
+        {
+            get
+            {
+                var dir = Path.GetFullPath(Settings.Get("GAME_DATA_DIR", "data"));
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static string streamingAssetsPath
+        {
+            get { return Settings.Get("GAME_STREAMING_ASSETS", Path.Combine(BaseDir, "StreamingAssets")); }
+        }
+
+        public static SystemLanguage systemLanguage
+        {
+            get
+            {
+                SystemLanguage lang;
+                return Enum.TryParse(Settings.Get("GAME_LANGUAGE", "English"), true, out lang) ? lang : SystemLanguage.English;
+            }
+        }
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+
+        public static bool isPlaying { get { return true; } }
+
+        public static string loadedLevelName { get { return EngineHost.LoadedScene; } }
+
+        public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
+
+        public static void Quit() { EngineHost.QuitRequested = true; }
+
+        public static void OpenURL(string url) { Debug.Log("[open url] " + url); }
+    }
+
+    public static class PlayerPrefs
+    {
+        static Dictionary<string, int> ints;
+        static Dictionary<string, double> floats;
+        static Dictionary<string, string> strings;
+        static string loadedFrom;
+
+        static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
+
+        internal static void Reload() { loadedFrom = null; }
+
+        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
+
+        static string Unescape(string s)
+        {
+            var sb = new System.Text.StringBuilder();
+            for (int i = 0; i < s.Length; i++)
+            {
+                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
+                char c = s[++i];
+                sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c);
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>One line an entry: type, key and value separated by tabs.</summary>
+        static void Load()
+        {
+            var path = FilePath;
+            if (loadedFrom == path) return;
+            loadedFrom = path;
+            ints = new Dictionary<string, int>();
+            floats = new Dictionary<string, double>();
+            strings = new Dictionary<string, string>();
+            if (!File.Exists(path)) return;
+            foreach (var line in File.ReadAllLines(path))
+            {
+                var parts = line.Split('\t');
+                if (parts.Length != 3) continue;
+                string key = Unescape(parts[1]), value = Unescape(parts[2]);
+                if (parts[0] == "i") ints[key] = int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                else if (parts[0] == "f") floats[key] = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                else strings[key] = value;
+            }
+        }
+
+        public static void Save()
+        {
+            Load();
+            var lines = new List<string>();
+            var inv = System.Globalization.CultureInfo.InvariantCulture;
+            foreach (var p in ints) lines.Add("i\t" + Escape(p.Key) + "\t" + p.Value.ToString(inv));
+            foreach (var p in floats) lines.Add("f\t" + Escape(p.Key) + "\t" + p.Value.ToString("R", inv));
+            foreach (var p in strings) lines.Add("s\t" + Escape(p.Key) + "\t" + Escape(p.Value ?? ""));
+            File.WriteAllLines(FilePath, lines.ToArray());
+        }
+
+        static void Remove(string key)
+        {
+            ints.Remove(key);
+            floats.Remove(key);
+            strings.Remove(key);
+        }
+
+        public static int GetInt(string key) { return GetInt(key, 0); }
+        public static int GetInt(string key, int defaultValue) { Load(); int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
+        public static float GetFloat(string key) { return GetFloat(key, 0f); }
+        public static float GetFloat(string key, float defaultValue) { Load(); double v; return floats.TryGetValue(key, out v) ? (float)v : defaultValue; }
+        public static string GetString(string key) { return GetString(key, ""); }
+        public static string GetString(string key, string defaultValue) { Load(); string v; return strings.TryGetValue(key, out v) ? v : defaultValue; }
+
+        public static void SetInt(string key, int value) { Load(); Remove(key); ints[key] = value; Save(); }
+        public static void SetFloat(string key, float value) { Load(); Remove(key); floats[key] = value; Save(); }
+        public static void SetString(string key, string value) { Load(); Remove(key); strings[key] = value; Save(); }
+
+        public static bool HasKey(string key) { Load(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
+        public static void DeleteKey(string key) { Load(); Remove(key); Save(); }
+
+        public static void DeleteAll()
+        {
+            Load();
+            ints.Clear();
+            floats.Clear();
+            strings.Clear();
+            Save();
+        }
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message) { Console.WriteLine(message); }
+        public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
+        public static void LogError(object message) { Console.WriteLine("[error] " + message); }
+        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
+        public static void LogException(Exception e) { EngineHost.Report(e); }
+    }
+
+    /// <summary>An HTTP GET made when created; a coroutine that yields it resumes the next frame.</summary>
+    public class WWW : IDisposable
+    {
+        public string url { get; private set; }
+        public string text { get; private set; }
+        public string error { get; private set; }
+        public bool isDone { get { return true; } }
+
+        public WWW(string url)
+        {
+            this.url = url;
+            try
+            {
+                var request = (HttpWebRequest)WebRequest.Create(url);
+                request.Timeout = 3000;
+                using (var response = (HttpWebResponse)request.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                    text = reader.ReadToEnd();
+            }
+            catch (WebException e)
+            {
+                var response = e.Response as HttpWebResponse;
+                error = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
+                text = "";
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+                text = "";
+            }
+        }
+
+        public void Dispose() { }
+    }
+}
