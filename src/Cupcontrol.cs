@@ -71,7 +71,7 @@ public class CupControl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
             monster_blackObj.SetActive(false);
         }
         // Only English gets a fixed size of 14. Other languages keep the size set on the prefab.
-        if(LTLocalization.LanguageType== LanguageType.English)
+        if(LTLocalization.LanguageType== LanguageType.EN)
         {
             cupDescribeText.fontSize = 14;
         }

@@ -117,9 +117,28 @@ namespace UnityEngine
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = go;
             go.components.Add(c);
+            InitSerializedFields(c);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 if (go.GetComponent(req.m_Type0) == null && !req.m_Type0.IsAbstract) CreateComponent(go, req.m_Type0);
             return c;
+        }
+
+        /// <summary>As Unity's serializer does, a new script's serialized class, array and list fields are never null.</summary>
+        static void InitSerializedFields(Component c)
+        {
+            for (var t = c.GetType(); t != null && t.Assembly != typeof(EngineHost).Assembly; t = t.BaseType)
+            {
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (f.GetValue(c) != null || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+                    var type = f.FieldType;
+                    if (type.IsArray && type.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
+                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(type));
+                    else if (type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
+                        && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                        f.SetValue(c, Activator.CreateInstance(type));
+                }
+            }
         }
 
         /// <summary>Brings a component's Awake/OnEnable/OnDisable state in line with its object.</summary>

@@ -1,0 +1,59 @@
+using UnityEngine;
+
+namespace ZendaRa
+{
+    /// <summary>
+    /// Finds the scene's Canvas and makes views under it from the UI config of ZendaRaData.
+    /// </summary>
+    public class UIManager : Singleton<UIManager>
+    {
+        private Transform canvas;
+
+        /// <summary>
+        /// Called by each scene manager, since every scene has its own Canvas.
+        /// </summary>
+        public void Init()
+        {
+            GameObject canvasObj = GameObject.Find("Canvas");
+            if (canvasObj == null)
+            {
+                Debug.LogError("Canvas not found");
+                return;
+            }
+            canvas = canvasObj.transform;
+        }
+
+        /// <summary>
+        /// Returns null for a name that is not in the UI config.
+        /// </summary>
+        public UIType GetUIType(string name)
+        {
+            UIConfig[] uiConfig = ZendaRaData.Instance.uiConfig;
+            for (int i = 0; i < uiConfig.Length; i++)
+            {
+                if (uiConfig[i].name == name)
+                {
+                    return new UIType(uiConfig[i].name, uiConfig[i].resoucePath);
+                }
+            }
+            Debug.LogError("UI type not found: " + name);
+            return null;
+        }
+
+        /// <summary>
+        /// Instantiates the view's prefab under the Canvas, named after its UI type.
+        /// </summary>
+        public BaseView CreateView(UIType uiType)
+        {
+            GameObject prefab = Resources.Load<GameObject>(uiType.Path);
+            if (prefab == null)
+            {
+                Debug.LogError("View prefab not found: " + uiType.Path);
+                return null;
+            }
+            GameObject viewObj = Object.Instantiate(prefab, canvas);
+            viewObj.name = uiType.Name;
+            return viewObj.GetComponent<BaseView>();
+        }
+    }
+}

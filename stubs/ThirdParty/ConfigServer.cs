@@ -1,0 +1,112 @@
+// Stand-in for the online-config server (onlineconfig/config.php): a small HTTP server on
+// 127.0.0.1 that answers GET /onlineconfig/config.php?appkey=K with the JSON config stored for K
+// in its data file (configs.json beside the program), and 404 for an unknown key.
+using System;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Threading;
+using LitJson;
+using UnityEngine;
+
+public static class ConfigServer
+{
+    const string ConfigPath = "/onlineconfig/config.php";
+
+    static HttpListener listener;
+    static Thread thread;
+    static JsonData configs;
+    static bool verbose;
+
+    /// <summary>The data file: the setting CONFIG_SERVER_DATA, else configs.json beside the program.</summary>
+    static string DataFile
+    {
+        get { return Settings.Get("CONFIG_SERVER_DATA", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "configs.json")); }
+    }
+
+    /// <summary>Reads the data file and starts answering on http://127.0.0.1:port/.</summary>
+    public static void Start(int port)
+    {
+        Stop();
+        configs = JsonMapper.ToObject(File.ReadAllText(DataFile));
+        var l = new HttpListener();
+        l.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        l.Start();
+        listener = l;
+        thread = new Thread(() => Serve(l));
+        thread.IsBackground = true;
+        thread.Name = "ConfigServer";
+        thread.Start();
+    }
+
+    public static void Stop()
+    {
+        if (listener == null) return;
+        var l = listener;
+        listener = null;
+        l.Close();
+        thread.Join(1000);
+        thread = null;
+    }
+
+    /// <summary>
+    /// Runs the server in this process until it is ended: port from the first argument, else the
+    /// setting CONFIG_SERVER_PORT, else 8765. Each request is printed.
+    /// </summary>
+    public static void Run(string[] args)
+    {
+        int port;
+        if (args.Length == 0 || !int.TryParse(args[0], out port)) port = Settings.Int("CONFIG_SERVER_PORT", 8765);
+        verbose = true;
+        Start(port);
+        Console.WriteLine("[config server] listening on http://127.0.0.1:" + port + ConfigPath + " (" + DataFile + ")");
+        Thread.Sleep(Timeout.Infinite);
+    }
+
+    static void Serve(HttpListener l)
+    {
+        while (true)
+        {
+            HttpListenerContext context;
+            try
+            {
+                context = l.GetContext();
+            }
+            catch (Exception)
+            {
+                // Closing the listener ends the wait.
+                return;
+            }
+            try
+            {
+                Answer(context);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("[config server] " + e.Message);
+            }
+        }
+    }
+
+    static void Answer(HttpListenerContext context)
+    {
+        HttpListenerRequest request = context.Request;
+        string appkey = request.QueryString["appkey"];
+        int status = 404;
+        string body = "";
+        if (request.HttpMethod == "GET" && request.Url.AbsolutePath == ConfigPath && appkey != null
+            && configs.IsObject && configs.ContainsKey(appkey))
+        {
+            status = 200;
+            body = configs[appkey].ToJson();
+        }
+        byte[] bytes = Encoding.UTF8.GetBytes(body);
+        HttpListenerResponse response = context.Response;
+        response.StatusCode = status;
+        response.ContentType = "application/json; charset=utf-8";
+        response.ContentLength64 = bytes.Length;
+        response.OutputStream.Write(bytes, 0, bytes.Length);
+        response.Close();
+        if (verbose) Console.WriteLine("[config server] GET " + request.Url.PathAndQuery + " -> " + status);
+    }
+}
