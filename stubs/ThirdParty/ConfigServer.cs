@@ -16,7 +16,6 @@ public static class ConfigServer
     static HttpListener listener;
     static Thread thread;
     static JsonData configs;
-    static bool verbose;
 
     /// <summary>The data file: the setting CONFIG_SERVER_DATA, else configs.json beside the program.</summary>
     static string DataFile
@@ -47,20 +46,6 @@ public static class ConfigServer
         l.Close();
         thread.Join(1000);
         thread = null;
-    }
-
-    /// <summary>
-    /// Runs the server in this process until it is ended: port from the first argument, else the
-    /// setting CONFIG_SERVER_PORT, else 8765. Each request is printed.
-    /// </summary>
-    public static void Run(string[] args)
-    {
-        int port;
-        if (args.Length == 0 || !int.TryParse(args[0], out port)) port = Settings.Int("CONFIG_SERVER_PORT", 8765);
-        verbose = true;
-        Start(port);
-        Console.WriteLine("[config server] listening on http://127.0.0.1:" + port + ConfigPath + " (" + DataFile + ")");
-        Thread.Sleep(Timeout.Infinite);
     }
 
     static void Serve(HttpListener l)
@@ -107,6 +92,5 @@ public static class ConfigServer
         response.ContentLength64 = bytes.Length;
         response.OutputStream.Write(bytes, 0, bytes.Length);
         response.Close();
-        if (verbose) Console.WriteLine("[config server] GET " + request.Url.PathAndQuery + " -> " + status);
     }
 }
