@@ -539,7 +539,29 @@ namespace UnityEngine
 
         static GameObject held;
 
+        // Each input is handled within a frame, as the engine's event system does: the events are
+        // sent, then that frame runs to its end.
+
         public static void Press(GameObject target)
+        {
+            PointerDown(target);
+            Step();
+        }
+
+        public static void Release()
+        {
+            PointerUp();
+            Step();
+        }
+
+        public static void Click(GameObject target)
+        {
+            PointerDown(target);
+            PointerUp();
+            Step();
+        }
+
+        static void PointerDown(GameObject target)
         {
             held = target;
             Input.Press();
@@ -548,7 +570,7 @@ namespace UnityEngine
             Execute<IPointerDownHandler>(target, h => h.OnPointerDown(e));
         }
 
-        public static void Release()
+        static void PointerUp()
         {
             var target = held;
             held = null;
@@ -559,12 +581,6 @@ namespace UnityEngine
             Execute<IPointerUpHandler>(target, h => h.OnPointerUp(e));
             if (target.activeInHierarchy) Execute<IPointerClickHandler>(target, h => h.OnPointerClick(e));
             Execute<IPointerExitHandler>(target, h => h.OnPointerExit(e));
-        }
-
-        public static void Click(GameObject target)
-        {
-            Press(target);
-            Release();
         }
 
         public static void Drag(GameObject from, GameObject to)
@@ -584,9 +600,14 @@ namespace UnityEngine
             Input.Release();
             Execute<IPointerUpHandler>(from, h => h.OnPointerUp(drop));
             Execute<IEndDragHandler>(from, h => h.OnEndDrag(drop));
+            Step();
         }
 
-        public static void Key(KeyCode key) { Input.KeyDown(key); }
+        public static void Key(KeyCode key)
+        {
+            Input.KeyDown(key);
+            Step();
+        }
 
         /// <summary>The active objects under root, one a line, with their texts, images and buttons.</summary>
         public static string Describe(GameObject root)

@@ -38,12 +38,7 @@ namespace UnityEngine
 
         public static implicit operator bool(Object o) { return !IsNull(o); }
 
-        public override bool Equals(object other)
-        {
-            var o = other as Object;
-            if (other != null && o == null) return false;
-            return this == o;
-        }
+        public override bool Equals(object other) { return ReferenceEquals(this, other); }
 
         public override int GetHashCode() { return instanceId; }
 
