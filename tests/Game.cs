@@ -13,9 +13,10 @@ static class Game
 
     /// <summary>
     /// A fresh start: new data folder, the given language, optional PlayerPrefs written before the
-    /// start scene runs (e.g. "guide" = 1 to skip the tutorial), then the host's start scene.
+    /// start scene runs (e.g. "guide" = 1 to skip the tutorial, then what before writes), then the
+    /// host's start scene.
     /// </summary>
-    public static void Boot(string language = "English", bool skipGuide = true)
+    public static void Boot(string language = "English", bool skipGuide = true, Action before = null)
     {
         DataDir = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(DataDir);
@@ -23,6 +24,7 @@ static class Game
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
         PlayerPrefsReset();
         if (skipGuide) PlayerPrefs.SetInt("guide", 1);
+        if (before != null) before();
         Program.Boot();
         Run("wait 3");
         Assert.Equal("HomeScene", EngineHost.LoadedScene);
@@ -31,7 +33,20 @@ static class Game
     static void PlayerPrefsReset()
     {
         EngineHost.Reset();
+        // A new process would open the new folder's database and read the new language's table.
+        Forget(typeof(ZendaRa.WriteableScriptableObject), "dbAccess");
+        Forget(typeof(ZendaRa.LTLocalization), "languageData");
+        Output = new StringWriter();
+        Console.SetOut(TextWriter.Synchronized(Output));
     }
+
+    static void Forget(Type type, string field)
+    {
+        type.GetField(field, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+    }
+
+    /// <summary>What the program printed since the last Boot (audio, billing, ads, leaderboard).</summary>
+    public static StringWriter Output { get; private set; }
 
     public static void Run(params string[] commands)
     {
