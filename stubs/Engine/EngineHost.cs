@@ -225,7 +225,7 @@ namespace UnityEngine
         {
             var other = co.waitingOn as Coroutine;
             if (other != null) return other.done;
-            if (co.waitingOn is WaitForSeconds) return Time.time >= co.resumeTime - 1e-4f;
+            if (co.waitingOn is WaitForSeconds) return Time.frameCount > co.yieldFrame && Time.time >= co.resumeTime - 1e-4f;
             return Time.frameCount > co.yieldFrame;
         }
 

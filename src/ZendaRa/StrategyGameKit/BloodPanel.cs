@@ -58,10 +58,7 @@ namespace ZendaRa.StrategyGameKit {
 			if (change < 0f) {
 				if (critical) {
 					hudText.Add("-" + shown, CRITICAL_INDEX, CRITICAL_INDEX, NUMBER_LIFE_CYCLE);
-					if (CameraMove.Instance != null && CameraMove.Instance.smallCameraShakeConfig != null
-					    && CameraMove.Instance.moveToPlayerConfig != null) {
-						CameraMove.Instance.SetCameraSmallShake();
-					}
+					CameraMove.Instance.SetCameraSmallShake();
 				} else {
 					hudText.Add("-" + shown, NORMAL_INDEX, NORMAL_INDEX, NUMBER_LIFE_CYCLE);
 				}

@@ -249,15 +249,11 @@ namespace ZendaRa.StrategyGameKit {
 			}
 
 			CameraMove cameraMove = CameraMove.Instance;
-			if (cameraMove != null) {
-				if (IsLastOfSide()) {
-					if (cameraMove.zoomConfig != null && TimeManager.Instance != null) {
-						TimeManager.Instance.SetTimeScale(cameraMove.zoomConfig.timeScale);
-						cameraMove.SetCameraMode(CameraMode.Zoom, transform);
-					}
-				} else if (cameraMove.bigCameraShakeConfig != null && cameraMove.moveToPlayerConfig != null) {
-					cameraMove.setCameraBigShake();
-				}
+			if (IsLastOfSide()) {
+				TimeManager.Instance.SetTimeScale(cameraMove.zoomConfig.timeScale);
+				cameraMove.SetCameraMode(CameraMode.Zoom, transform);
+			} else {
+				cameraMove.setCameraBigShake();
 			}
 
 			gameObject.SetActive(false);
