@@ -112,7 +112,9 @@ public static class Program
                 if (from != null && to != null) EngineHost.Drag(from, to);
                 break;
             case "key":
-                EngineHost.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+                KeyCode key;
+                if (Enum.TryParse(arg, out key)) EngineHost.Key(key);
+                else Console.WriteLine("unknown key: " + arg);
                 break;
             case "show":
                 if (arg.Length == 0)

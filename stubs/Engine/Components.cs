@@ -9,9 +9,6 @@ namespace UnityEngine
     public sealed class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public float depth;
-        public Color backgroundColor = Color.black;
         public RenderTexture targetTexture;
 
         public static Camera main
@@ -41,25 +38,13 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public float speed = 1f;
-        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
-        /// <summary>The state last played.</summary>
-        public string CurrentState { get; private set; }
-
-        public void Play(string stateName) { CurrentState = stateName; }
-        public void Play(string stateName, int layer) { CurrentState = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { CurrentState = stateName; }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public void Play(string stateName) { }
     }
 
     public sealed class ParticleSystem : Component
     {
         public float duration = 1f;
-        public bool isPlaying { get; private set; }
 
         public struct MainModule
         {
@@ -70,20 +55,16 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
 
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public struct ParticleCollisionEvent
     {
-        public Vector3 intersection;
-        public Vector3 normal;
-        public Vector3 velocity;
     }
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public string sortingLayerName = "Default";
         public int sortingOrder;
     }
@@ -98,8 +79,6 @@ namespace UnityEngine
     public sealed class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = Color.white;
-        public bool flipX;
     }
 
     public class RenderTexture : Texture
@@ -108,15 +87,13 @@ namespace UnityEngine
 
         public RenderTexture(int width, int height, int depth)
         {
-            this.width = width;
-            this.height = height;
             this.depth = depth;
         }
     }
 
     public enum TextAnchor
     {
-        UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight
+        MiddleCenter = 4
     }
 
     /// <summary>Immediate-mode GUI: the values are kept, nothing is drawn.</summary>
@@ -127,15 +104,14 @@ namespace UnityEngine
         public static void DrawTexture(Rect position, Texture image) { }
     }
 
-    /// <summary>The Java side of a plug-in: holds the interface name it stands for.</summary>
+    /// <summary>The Java side of a plug-in.</summary>
     public class AndroidJavaProxy
     {
-        public readonly string javaInterfaceName;
-        public AndroidJavaProxy(string javaInterface) { javaInterfaceName = javaInterface; }
+        public AndroidJavaProxy(string javaInterface) { }
     }
 
     /// <summary>A Java object on the device; Call answers what the device stand-in says.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         public static Func<string, object[], object> Device = (method, args) => null;
 
@@ -148,10 +124,6 @@ namespace UnityEngine
             var answer = Device(className + "." + methodName, args);
             return answer is ReturnType ? (ReturnType)answer : default(ReturnType);
         }
-
-        public void Call(string methodName, params object[] args) { Device(className + "." + methodName, args); }
-
-        public void Dispose() { }
     }
 
     public struct LayerMask
@@ -170,24 +142,7 @@ namespace UnityEngine
             names[10] = "Ground";
         }
 
-        public int value;
-
         public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
-        public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? names[layer] ?? "" : ""; }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (var n in layerNames)
-            {
-                int layer = NameToLayer(n);
-                if (layer >= 0) mask |= 1 << layer;
-            }
-            return mask;
-        }
-
-        public static implicit operator int(LayerMask mask) { return mask.value; }
-        public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
     }
 
     public class Collider2D : Behaviour
@@ -238,19 +193,11 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
-        public Vector2 normal { get; internal set; }
-        public float distance { get; internal set; }
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
-
-        public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
 
     /// <summary>Queries over the active, enabled 2D colliders (axis-aligned, no rotation).</summary>
     public class Physics2D
     {
-        public const int AllLayers = ~0;
-
         static IEnumerable<Collider2D> Colliders(int layerMask)
         {
             foreach (var go in EngineHost.SceneObjects())
@@ -309,25 +256,16 @@ namespace UnityEngine
             return Fill(hits, origin, results);
         }
 
-        public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask)
-        {
-            return Colliders(layerMask).FirstOrDefault(c => OverlapsBox(c, point, size / 2));
-        }
-
         static int Fill(IEnumerable<Collider2D> hits, Vector2 origin, RaycastHit2D[] results)
         {
             int n = 0;
             foreach (var c in hits.OrderBy(c => (c.Center - origin).magnitude))
             {
                 if (n >= results.Length) break;
-                results[n++] = new RaycastHit2D { collider = c, point = c.Center, distance = (c.Center - origin).magnitude };
+                results[n++] = new RaycastHit2D { collider = c };
             }
             return n;
         }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity, AllLayers); }
-
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, AllLayers); }
 
         /// <summary>The nearest collider that the segment from origin meets.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
@@ -345,7 +283,7 @@ namespace UnityEngine
                 if (tMin < bestT)
                 {
                     bestT = tMin;
-                    best = new RaycastHit2D { collider = c, point = origin + dir * tMin, distance = tMin, normal = -dir };
+                    best = new RaycastHit2D { collider = c };
                 }
             }
             return best;

@@ -30,7 +30,6 @@ namespace UnityEngine
         public static string LoadedScene { get; private set; }
         public static bool QuitRequested { get; internal set; }
         public static int ExceptionCount { get; private set; }
-        public static Exception LastException { get; private set; }
 
         internal static void Register(GameObject go) { objects.Add(go); }
 
@@ -64,7 +63,6 @@ namespace UnityEngine
             LoadedScene = null;
             QuitRequested = false;
             ExceptionCount = 0;
-            LastException = null;
             OnFrame = null;
             Time.Reset();
             Input.Reset();
@@ -108,7 +106,6 @@ namespace UnityEngine
         internal static void Report(Exception e)
         {
             ExceptionCount++;
-            LastException = e;
             Console.WriteLine("[exception] " + e);
         }
 
@@ -514,8 +511,6 @@ namespace UnityEngine
         static PointerEventData Pointer(GameObject target)
         {
             var e = new PointerEventData(EventSystem.current);
-            e.pointerEnter = target;
-            e.pointerPress = target;
             e.pointerCurrentRaycast = new RaycastResult { gameObject = target };
             if (target != null) e.position = target.transform.position;
             return e;
@@ -589,10 +584,8 @@ namespace UnityEngine
             Input.Press();
             var e = Pointer(from);
             Execute<IPointerDownHandler>(from, h => h.OnPointerDown(e));
-            e.pointerDrag = Execute<IBeginDragHandler>(from, h => h.OnBeginDrag(e));
+            Execute<IBeginDragHandler>(from, h => h.OnBeginDrag(e));
             var drop = Pointer(to);
-            drop.pointerDrag = e.pointerDrag;
-            drop.pointerPress = from;
             Execute<IDragHandler>(from, h => h.OnDrag(drop));
             Step();
             if (to != null) Execute<IDropHandler>(to, h => h.OnDrop(drop));

@@ -36,13 +36,9 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
 
-        public static implicit operator bool(Object o) { return !IsNull(o); }
-
         public override bool Equals(object other) { return ReferenceEquals(this, other); }
 
         public override int GetHashCode() { return instanceId; }
-
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -50,12 +46,6 @@ namespace UnityEngine
         {
             if (IsNull(obj)) return;
             EngineHost.ScheduleDestroy(obj, t);
-        }
-
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsNull(obj)) return;
-            EngineHost.DestroyNow(obj);
         }
 
         public static void DontDestroyOnLoad(Object obj)
@@ -69,27 +59,9 @@ namespace UnityEngine
             return (T)EngineHost.Clone(original, null, false);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return EngineHost.Clone(original, null, false);
-        }
-
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             return (T)EngineHost.Clone(original, parent, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)EngineHost.Clone(original, parent, worldPositionStays);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            var clone = (T)EngineHost.Clone(original, null, false);
-            var t = (clone as GameObject)?.transform ?? (clone as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return clone;
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -187,15 +159,11 @@ namespace UnityEngine
             return default(T);
         }
 
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             var all = GetComponentsInChildren<T>(includeInactive);
             return all.Length > 0 ? all[0] : default(T);
         }
-
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
@@ -206,19 +174,10 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         public static GameObject Find(string name)
         {
             foreach (var go in EngineHost.SceneObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject FindWithTag(string value)
-        {
-            foreach (var go in EngineHost.SceneObjects())
-                if (go.tag == value && go.activeInHierarchy) return go;
             return null;
         }
     }
@@ -231,20 +190,15 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-
         internal override string GetObjectName() { return go != null ? go.name : base.GetObjectName(); }
         internal override void SetObjectName(string value) { if (go != null) go.name = value; else base.SetObjectName(value); }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
         public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public bool CompareTag(string value) { return go.tag == value; }
     }
 
     public class Behaviour : Component
@@ -286,20 +240,7 @@ namespace UnityEngine
             var m = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
             if (m == null) throw new MissingMethodException(GetType().Name, methodName);
             var routine = (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value });
-            var co = StartCoroutine(routine);
-            co.methodName = methodName;
-            return co;
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) { routine.done = true; coroutines.Remove(routine); }
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            foreach (var co in coroutines.ToArray())
-                if (co.methodName == methodName) StopCoroutine(co);
+            return StartCoroutine(routine);
         }
 
         public void StopAllCoroutines()
@@ -307,18 +248,10 @@ namespace UnityEngine
             foreach (var co in coroutines) co.done = true;
             coroutines.Clear();
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject
-        {
-            var so = (T)Activator.CreateInstance(typeof(T), true);
-            EngineHost.CallMethod(so, "OnEnable");
-            return so;
-        }
     }
 
     public class YieldInstruction { }
@@ -327,7 +260,6 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal string methodName;
         internal bool done;
         internal object waitingOn;
         internal float resumeTime;
@@ -345,8 +277,6 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     [AttributeUsage(AttributeTargets.Class)]
     public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
@@ -366,13 +296,4 @@ namespace UnityEngine
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 }

@@ -11,50 +11,45 @@ namespace UnityEngine
     {
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get { return EngineHost.FrameTime; } }
-        public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1f;
         public static int frameCount { get; private set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
 
         internal static void Advance()
         {
             frameCount++;
             deltaTime = EngineHost.FrameTime * timeScale;
             time += deltaTime;
-            unscaledTime += EngineHost.FrameTime;
         }
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledTime = 0;
+            time = deltaTime = 0;
             frameCount = 0;
             timeScale = 1f;
         }
     }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, Return = 13 }
+    public enum KeyCode { Escape = 27 }
 
     public static class Input
     {
         static bool held;
-        static int downFrame = -1, upFrame = -1;
+        static int upFrame = -1;
         static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
 
-        internal static void Press() { held = true; downFrame = Time.frameCount + 1; }
+        internal static void Press() { held = true; }
         internal static void Release() { held = false; upFrame = Time.frameCount + 1; }
         internal static void KeyDown(KeyCode key) { keyFrames[key] = Time.frameCount + 1; }
 
         internal static void Reset()
         {
             held = false;
-            downFrame = upFrame = -1;
+            upFrame = -1;
             keyFrames.Clear();
         }
 
         public static bool GetMouseButton(int button) { return button == 0 && held; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Time.frameCount; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Time.frameCount; }
 
         public static bool GetKeyDown(KeyCode key)
@@ -62,8 +57,6 @@ namespace UnityEngine
             int frame;
             return keyFrames.TryGetValue(key, out frame) && frame == Time.frameCount;
         }
-
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
     }
 
     public static class Screen
@@ -72,13 +65,9 @@ namespace UnityEngine
         public static int height { get { return Settings.Int("SCREEN_HEIGHT", 720); } }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-
     public enum SystemLanguage
     {
-        Chinese = 6, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23,
-        Portuguese = 28, Russian = 30, Spanish = 34, Thai = 36, Turkish = 37, ChineseSimplified = 40,
-        ChineseTraditional = 41, Unknown = 42,
+        Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41,
     }
 
     public static class Application
@@ -114,17 +103,7 @@ namespace UnityEngine
             }
         }
 
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-
-        public static bool isPlaying { get { return true; } }
-
-        public static string loadedLevelName { get { return EngineHost.LoadedScene; } }
-
         public static void LoadLevel(string name) { EngineHost.RequestScene(name); }
-
-        public static void Quit() { EngineHost.QuitRequested = true; }
-
-        public static void OpenURL(string url) { Debug.Log("[open url] " + url); }
     }
 
     public static class PlayerPrefs
@@ -193,13 +172,10 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { Load(); int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { Load(); double v; return floats.TryGetValue(key, out v) ? (float)v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { Load(); string v; return strings.TryGetValue(key, out v) ? v : defaultValue; }
 
         public static void SetInt(string key, int value) { Load(); Remove(key); ints[key] = value; Save(); }
-        public static void SetFloat(string key, float value) { Load(); Remove(key); floats[key] = value; Save(); }
         public static void SetString(string key, string value) { Load(); Remove(key); strings[key] = value; Save(); }
 
         public static bool HasKey(string key) { Load(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
@@ -220,21 +196,16 @@ namespace UnityEngine
         public static void Log(object message) { Console.WriteLine(message); }
         public static void LogWarning(object message) { Console.WriteLine("[warning] " + message); }
         public static void LogError(object message) { Console.WriteLine("[error] " + message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
-        public static void LogException(Exception e) { EngineHost.Report(e); }
     }
 
     /// <summary>An HTTP GET made when created; a coroutine that yields it resumes the next frame.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
-        public string url { get; private set; }
         public string text { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
 
         public WWW(string url)
         {
-            this.url = url;
             try
             {
                 var request = (HttpWebRequest)WebRequest.Create(url);
@@ -255,7 +226,5 @@ namespace UnityEngine
                 text = "";
             }
         }
-
-        public void Dispose() { }
     }
 }

@@ -8,7 +8,6 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     public abstract class UnityEventBase
     {
@@ -21,27 +20,11 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
 
         public void AddListener(UnityAction call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction call) { listeners.Remove(call); }
         public override void RemoveAllListeners() { listeners.Clear(); }
 
         public void Invoke()
         {
             foreach (var l in listeners.ToArray()) l();
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0> : UnityEventBase
-    {
-        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
-
-        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-        public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-        public override void RemoveAllListeners() { listeners.Clear(); }
-
-        public void Invoke(T0 arg0)
-        {
-            foreach (var l in listeners.ToArray()) l(arg0);
         }
     }
 }
@@ -68,9 +51,7 @@ namespace UnityEngine.EventSystems
 
     public abstract class BaseRaycaster : UIBehaviour { }
 
-    public abstract class AbstractEventData { }
-
-    public class BaseEventData : AbstractEventData
+    public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
     }
@@ -85,10 +66,6 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
         public Vector2 position;
-        public Vector2 delta;
-        public GameObject pointerEnter;
-        public GameObject pointerPress;
-        public GameObject pointerDrag;
         public RaycastResult pointerCurrentRaycast;
     }
 
@@ -96,7 +73,6 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
     public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
@@ -120,7 +96,6 @@ namespace UnityEngine.UI
     {
         public Sprite sprite;
         public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     public class Text : MaskableGraphic
@@ -133,7 +108,6 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        public bool interactable = true;
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -147,34 +121,7 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (interactable && isActiveAndEnabled) clicked.Invoke();
-        }
-    }
-
-    public class Toggle : Selectable, IPointerClickHandler
-    {
-        [Serializable]
-        public class ToggleEvent : Events.UnityEvent<bool> { }
-
-        [SerializeField] bool m_IsOn;
-        ToggleEvent changed = new ToggleEvent();
-
-        public ToggleEvent onValueChanged { get { return changed; } set { changed = value; } }
-
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set
-            {
-                if (m_IsOn == value) return;
-                m_IsOn = value;
-                changed.Invoke(value);
-            }
-        }
-
-        public void OnPointerClick(PointerEventData eventData)
-        {
-            if (interactable && isActiveAndEnabled) isOn = !isOn;
+            if (isActiveAndEnabled) clicked.Invoke();
         }
     }
 

@@ -45,13 +45,11 @@ namespace Spine
     /// <summary>One animation of the data file: its length and its events in time order.</summary>
     internal class Animation
     {
-        internal readonly string name;
         internal readonly float duration;
         internal readonly List<Event> events;
 
-        internal Animation(string name, float duration, List<Event> events)
+        internal Animation(float duration, List<Event> events)
         {
-            this.name = name;
             this.duration = duration;
             this.events = events;
         }
@@ -313,7 +311,7 @@ namespace Spine.Unity
                     while (at > 0 && ordered[at - 1].time > e.time) at--;
                     ordered.Insert(at, e);
                 }
-                animations[name] = new Animation(name, duration, ordered);
+                animations[name] = new Animation(duration, ordered);
             }
             return animations;
         }
