@@ -179,6 +179,23 @@ public class FightTests
         Assert.True(w.cure && w.healed, "the cure buff healed");
         Assert.True(w.lowestBar < 0.5f, "a blood bar went down");
         Assert.Equal(5, w.deaths);
+
+        // A fireball burns each enemy it passes once, the one behind the front one too.
+        Game.Boot();
+        Team("113");
+        Enter("arena");
+        Character me = Players[0], front = Opponents[0], behind = Opponents[1];
+        Vector3 at = me.transform.position;
+        EngineHost.OnFrame += () =>
+        {
+            front.transform.position = at + new Vector3(2, 0, 0);
+            behind.transform.position = at + new Vector3(2.38f, 0, 0);
+        };
+        me.CharacterData.crit = 0;
+        RunUntil(() => front.Blood < 60, 5);
+        Game.Run("wait 0.5");
+        Assert.Equal(31f, front.Blood, 3);   // 25 x 1.2 - 1 each
+        Assert.Equal(41f, behind.Blood, 3);
     }
 
     [Fact] // J28

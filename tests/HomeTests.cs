@@ -128,8 +128,18 @@ public class HomeTests
         Game.Boot();
         Game.Run("click " + Menu + "lib", "wait 1", "click Canvas/CompoundView/GoldPanel/Buy");
         Assert.True(Game.Shown("Canvas/CoinView/CoinPanel"));
+        Billing.BillingService.SetPaidForTests(true);
+        try
+        {
+            Game.Run("click Canvas/CoinView/CoinPanel/Coin/Coin3");
+        }
+        finally
+        {
+            Billing.BillingService.SetPaidForTests(false);
+        }
         Game.Run("click Canvas/CoinView/Return");
         Assert.True(Game.Shown("Canvas/CompoundView"));
+        Assert.Equal("640", Game.Text("Canvas/CompoundView/GoldPanel/Text"));
     }
 
     [Fact]

@@ -180,6 +180,8 @@ public class LabTests
     public void J13_OddsDialogShowsRateAdRaisesItAndGoldBuysSureFusion()
     {
         Game.Boot();
+        Own("104", "Bag_1");
+        Own("104", "Bag_2");
         OpenLab();
         Game.Run("drag " + Shop2 + " " + P + "CompoundPanel/Slot1", "drag " + Shop2 + " " + P + "CompoundPanel/Slot2");
         Profile.Gold = 100;
@@ -192,6 +194,12 @@ public class LabTests
         Assert.False(Game.Shown("Canvas/CompoundProbabilityView"));
         Assert.Equal("104", Model("Team_1"));
         Assert.Equal(90, Profile.Gold);
+        // Closing the dialog of another recipe puts back that recipe's rate, not the boosted one's.
+        Drag("BagPanel/Bag1/Select/Point/MonsterItem", "CompoundPanel/Slot1");
+        Drag("BagPanel/Bag2/Select/Point/MonsterItem", "CompoundPanel/Slot2");
+        Remix(0.5f);
+        Assert.Equal(LTLocalization.GetText("28") + " 40%", Game.Text(Odds + "describe"));
+        Game.Run("click Canvas/CompoundProbabilityView/return", "frames 1");
         Assert.Equal(0.5f, StrategyGameData.Instance.characterComposeDataList[4].successRate);
     }
 

@@ -73,6 +73,7 @@ namespace ZendaRa
                 {
                     goldNeed = composeDataList[i].successNeedGold;
                     cost.text = goldNeed + string.Empty;
+                    index = i;
                 }
             }
         }
@@ -106,7 +107,7 @@ namespace ZendaRa
             gameObject.SetActive(false);
 
             // Writes the rate the context was opened with back to the entry at index, so ad boosts
-            // end when the view closes. Only watching an ad sets index.
+            // end when the view closes.
             StrategyGameKit.StrategyGameData.Instance.characterComposeDataList[index].successRate = CompoundProbabilityContext.Instance.successRate;
         }
 

@@ -23,6 +23,8 @@ namespace ZendaRa.StrategyGameKit {
 
 		protected int layerMask;
 
+		protected CharacterHurtBox target;
+
 		public DamageBoxData DamageBoxData {
 			get {
 				return damageBoxData;
@@ -138,6 +140,11 @@ namespace ZendaRa.StrategyGameKit {
 					continue;
 				}
 				
+				// A projectile's box for a target it reached hits that target alone.
+				if (target != null && targetCharacterHurBox != target) {
+					continue;
+				}
+				
 				//避免重复打击
 				targetID = targetCharacterHurBox.GetInstanceID();
 				if (targetHashSet.Contains(targetID)) {
@@ -245,13 +252,14 @@ namespace ZendaRa.StrategyGameKit {
 
 
 		public static void CreateDamageBox(DamageBoxData damageBoxData, Character character, 
-		                                   Vector3 basePosition, int direction) {
+		                                   Vector3 basePosition, int direction, CharacterHurtBox target = null) {
 			GameObject go = ResourceManager.Instance.GetObjectFromPool("damage_box", true, 5, typeof(DamageBox), true);
 			if (go != null) {
 				// x offset is mirrored by the facing direction; y and z are not.
 				go.transform.position = basePosition + new Vector3(direction * damageBoxData.offset.x,
 				                                                   damageBoxData.offset.y,
 				                                                   damageBoxData.offset.z);
+				go.GetComponent<DamageBox>().target = target;
 				go.GetComponent<DamageBox>().Init(damageBoxData, character);     
 			}
 		}

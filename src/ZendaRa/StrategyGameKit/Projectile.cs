@@ -6,8 +6,8 @@ namespace ZendaRa.StrategyGameKit {
 	/// <summary>
 	/// A pooled shot that flies straight at speed for distance units. On a target it launches the
 	/// damage boxes listed in damageBoxs where it is. NotPass stops at the first target,
-	/// DamagePass hits every target it passes, NoDamagePass hits the first one and flies on
-	/// through the rest.
+	/// DamagePass hits every target it passes once, each with boxes of its own, NoDamagePass hits
+	/// the first one and flies on through the rest.
 	/// </summary>
 	public class Projectile : PoolObject {
 
@@ -132,7 +132,7 @@ namespace ZendaRa.StrategyGameKit {
 				if (hasHit && projectileData.passThroughType == PassThroughType.NoDamagePass) {
 					continue;
 				}
-				LaunchDamageBoxes();
+				LaunchDamageBoxes(projectileData.passThroughType == PassThroughType.DamagePass ? targetCharacterHurtBoxArray[i] : null);
 				hasHit = true;
 				if (projectileData.passThroughType == PassThroughType.NotPass) {
 					Remove();
@@ -146,13 +146,13 @@ namespace ZendaRa.StrategyGameKit {
 			return direction * hurtBox.transform.position.x;
 		}
 
-		protected void LaunchDamageBoxes() {
+		protected void LaunchDamageBoxes(CharacterHurtBox target) {
 			Dictionary<string, DamageBoxData> damageBoxDataDictionary =
 				StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary;
 			string[] damageBoxArray = projectileData.damageBoxs.Split('|');
 			for (int i = 0; i < damageBoxArray.Length; i++) {
 				if (damageBoxDataDictionary.ContainsKey(damageBoxArray[i])) {
-					DamageBox.CreateDamageBox(damageBoxDataDictionary[damageBoxArray[i]], character, transform.position, direction);
+					DamageBox.CreateDamageBox(damageBoxDataDictionary[damageBoxArray[i]], character, transform.position, direction, target);
 				}
 			}
 		}
