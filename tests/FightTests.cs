@@ -67,7 +67,7 @@ public class FightTests
         var go = ResourceManager.Instance.GetObjectFromPool("damage_box", true, 5, typeof(DamageBox), true);
         go.transform.position = new Vector3(100, 0, 0);
         go.GetComponent<DamageBox>().Init(StrategyGameData.Instance.attackDataConfig.damageBoxDataDictionary[box], owner);
-        target.GetComponentInChildren<CharacterHurtBox>().Damage(new DamageInfo(go.GetComponent<DamageBox>()));
+        target.GetComponentInChildren<CharacterHurtBox>(true).Damage(new DamageInfo(go.GetComponent<DamageBox>()));
     }
 
     /// <summary>Runs up to seconds, a frame at a time, until the condition holds.</summary>
@@ -119,7 +119,7 @@ public class FightTests
             foreach (var c in Players.Concat(Opponents))
             {
                 w.cure |= c.GetComponent<BuffCure>() != null;
-                w.healed |= c.GetComponentsInChildren<UnityEngine.UI.Text>().Any(t => t.text.StartsWith("+"));
+                w.healed |= c.GetComponentsInChildren<UnityEngine.UI.Text>(false).Any(t => t.text.StartsWith("+"));
             }
             foreach (var p in Players.Concat(Opponents).SelectMany(c => c.GetComponentsInChildren<ParticlePoolObject>(true))
                 .Concat(ResourceManager.Instance.GetComponentsInChildren<ParticlePoolObject>(true)))
@@ -128,7 +128,7 @@ public class FightTests
                 if (p.gameObject.activeSelf && effects.TryGetValue(p.gameObject, out was) && !was) w.effectPlays++;
                 effects[p.gameObject] = p.gameObject.activeSelf;
             }
-            w.projectile |= ResourceManager.Instance.GetComponentsInChildren<Projectile>().Length > 0;
+            w.projectile |= ResourceManager.Instance.GetComponentsInChildren<Projectile>(false).Length > 0;
         };
         Game.Run("click " + Home + "arena");
         RunUntil(() => Game.Shown("Canvas/FightView/win"), 90);

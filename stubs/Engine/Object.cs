@@ -63,17 +63,6 @@ namespace UnityEngine
         {
             return (T)EngineHost.Clone(original, parent, false);
         }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (var go in EngineHost.SceneObjects())
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (var c in go.components)
-                    if (c is T) return (T)(object)c;
-            }
-            return null;
-        }
     }
 
     public sealed class GameObject : Object
@@ -195,9 +184,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(false); }
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
