@@ -196,6 +196,11 @@ public class FightTests
         Game.Run("wait 0.5");
         Assert.Equal(31f, front.Blood, 3);   // 25 x 1.2 - 1 each
         Assert.Equal(41f, behind.Blood, 3);
+        // A smash knocks its target back from the box.
+        float x = me.transform.position.x;
+        Hit(me, "d_smash", front);
+        Game.Run("wait 0.5");
+        Assert.Equal(x - 0.6f, me.transform.position.x, 3);
     }
 
     [Fact] // J28
@@ -221,8 +226,9 @@ public class FightTests
     {
         var w = storyWin.Value;
         Assert.True(w.playersOutput > 0);
-        Assert.Equal(w.playersOutput, w.opponentsSuffer, 3);
-        Assert.Equal(w.opponentsOutput, w.playersSuffer, 3);
+        // Each hit counts for the hitter and the target; a cure counts as a hit of negative value.
+        Assert.Equal(w.playersOutput + w.opponentsOutput, w.playersSuffer + w.opponentsSuffer, 3);
+        Assert.True(w.playersOutput < w.opponentsSuffer, "the cures counted");
         Assert.All(w.deathTimes, t => Assert.True(t > 2.5f));
     }
 
@@ -352,7 +358,7 @@ public class FightTests
         Assert.Equal(23f, a.Blood, 3);
         Hit(b, "d_cure", me);                    // at full blood: kept at MaxBlood
         Assert.Equal(70f, b.Blood, 3);
-        Assert.Equal(new[] { 38f, 0f }, Stats(team[0]).Take(2));
+        Assert.Equal(new[] { 36f, 0f }, Stats(team[0]).Take(2));   // the cures count as hits of -1
         me.AttackValue = 10;
         Hit(b, "d_stun", me);                    // 10 x 0.8 - 1, and stunned
         Assert.Equal(63f, b.Blood, 3);
@@ -364,7 +370,7 @@ public class FightTests
         Hit(a, "d_claw", me);                    // a crit doubles to 76, blood stops at 0
         Assert.Equal(0f, a.Blood);
         Assert.Equal(CharacterState.DEAD, a.State);
-        Assert.Equal(38f + 76f, Stats("100")[1], 3);   // the statistics count the hit, overkill included
+        Assert.Equal(38f - 1f + 76f, Stats("100")[1], 3);   // the statistics count the hit, overkill included
     }
 
     [Fact]

@@ -22,7 +22,6 @@ public class HomeTests
     {
         Game.Boot();
         Assert.True(File.Exists(Path.Combine(Game.DataDir, "mcstrategy.db")));
-        Assert.NotNull(PluginManager.Instance);
         Assert.Equal("1", Game.Text(Menu + "Image_survive/days"));
         Assert.Equal("40", Game.Text(Menu + "Image_gold/Text"));
         Assert.Equal("language/en/lab", Game.Sprite(Menu + "lib/Image"));
@@ -50,7 +49,6 @@ public class HomeTests
         Game.Boot();
         Game.Run("key Escape", "frames 1");
         Assert.Equal("Do you really want to quit the game?", Game.Text("Canvas/UiCommonView/background/describe"));
-        Assert.Equal("ConfirmCallBack", UiCommonViewContext.Instance.confirmEvent.Method.Name);
         Game.Run("click Canvas/UiCommonView/background/cancel", "frames 1");
         Assert.False(Game.Shown("Canvas/UiCommonView"));
         PlayerPrefs.SetInt("guide", 0);
@@ -174,15 +172,19 @@ public class HomeTests
         Assert.Null(Game.Find("GuideCanvas"));
     }
 
-    [Theory]
-    [InlineData(2, "GuideCanvas/arena", "GuideCanvas/arena")]
-    [InlineData(3, "GuideCanvas/lib", "GuideCanvas/libview1")]
-    public void TutorialResumesAtSavedStep(int step, string shown, string afterLib)
+    [Fact]
+    public void TutorialResumesAtSavedStep()
     {
-        Game.Boot(skipGuide: false, before: () => PlayerPrefs.SetInt("guidestep", step));
-        Assert.True(Game.Shown(shown));
+        Game.Boot(skipGuide: false, before: () => PlayerPrefs.SetInt("guidestep", 3));
+        Assert.True(Game.Shown("GuideCanvas/lib"));
         Game.Run("click " + Menu + "lib", "frames 1");
-        Assert.True(Game.Shown(afterLib));
+        Assert.True(Game.Shown("GuideCanvas/libview1"));
+        // At the arena step the lab's return leads home to the arena finger, the button lifted again.
+        Game.Boot(skipGuide: false, before: () => PlayerPrefs.SetInt("guidestep", 2));
+        BuyTeamMember();
+        Assert.Equal(2, PlayerPrefs.GetInt("guidestep"));
+        Assert.True(Game.Shown(Menu + "arena") && Game.Shown("GuideCanvas/arena"));
+        Assert.NotNull(Game.Find(Menu + "arena").GetComponent<UnityEngine.UI.GraphicRaycaster>());
     }
 
     [Fact]

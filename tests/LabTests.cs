@@ -105,7 +105,8 @@ public class LabTests
         Assert.Equal(30, Profile.Gold);
         Assert.Equal("100", Model("Team_1"));
         Assert.Equal(new List<string> { "100" }, Rows());
-        Assert.True(Game.Shown(P + "GoldPanel/Tip/HUDText_-10"));
+        Assert.InRange(int.Parse(Game.Text(P + "GoldPanel/Text")), 31, 39);   // counting down to the new gold
+        Assert.Equal("-10", Game.Text(P + "GoldPanel/Tip/HUDText_-10"));
         Game.Run("wait 1");
         Assert.Equal("30", Game.Text(P + "GoldPanel/Text"));
     }
@@ -246,7 +247,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J21_TutorialFullTeamThenReturnLeadsToArenaStep()
+    public void J21_TutorialFullTeamThenArenaThenBackFromTheFightToTheLab()
     {
         Game.Boot(skipGuide: false);
         OpenLab();
@@ -257,6 +258,11 @@ public class LabTests
         Game.Run("click " + P + "Returnmain", "wait 1");
         Assert.Equal(2, PlayerPrefs.GetInt("guidestep"));
         Assert.True(Game.Shown("GuideCanvas/arena"));
+        Game.Run("click Canvas/HomeSceneMainMenuView/arena", "wait 60", "click Canvas/FightView/fail/home", "wait 3");
+        Assert.Equal(3, PlayerPrefs.GetInt("guidestep"));
+        Assert.True(Game.Shown("GuideCanvas/lib"));
+        OpenLab();
+        Assert.True(Game.Shown("GuideCanvas/libview1"));
     }
 
     [Fact]

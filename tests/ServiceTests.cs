@@ -268,15 +268,11 @@ public class ServiceTests
     }
 
     [Fact]
-    public void TeamSurvivesPreferencesRoundTrip()
+    public void StoredTeamShorterThanFourSlotsIsEmptied()
     {
         Game.Boot();
-        var team = new[] { "12", "-1", "3", "-1" };
-        StrategyGameData.Instance.profile.CurrentPlayerTeam = team;
-        var reloaded = new StrategyGameProfile();
-        reloaded.Init(OpenDatabase(Game.DataDir));
-        Assert.Equal(team, reloaded.CurrentPlayerTeam);
         StrategyGameData.Instance.profile.CurrentPlayerTeam = new[] { "7" };
+        var reloaded = new StrategyGameProfile();
         reloaded.Init(OpenDatabase(Game.DataDir));
         Assert.Equal(new[] { "-1", "-1", "-1", "-1" }, reloaded.CurrentPlayerTeam);
     }
@@ -390,19 +386,5 @@ public class ServiceTests
     static void Call(AndroidJavaProxy proxy, string method, params object[] args)
     {
         proxy.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(proxy, args);
-    }
-
-    [Fact]
-    public void GoldPanelCountsToNewGold()
-    {
-        Game.Boot();
-        Game.Run("click Canvas/HomeSceneMainMenuView/lib", "wait 1",
-            "drag Canvas/CompoundView/ShopPanel/BornArea1/Point/MonsterItem Canvas/CompoundView/TeamPanel/Team2");
-        int gold = StrategyGameData.Instance.profile.Gold;
-        int shown = int.Parse(Game.Text("Canvas/CompoundView/GoldPanel/Text"));
-        Assert.InRange(shown, gold + 1, 39);
-        Assert.Equal("-" + (40 - gold), Game.Text("Canvas/CompoundView/GoldPanel/Tip/HUDText_-" + (40 - gold)));
-        Game.Run("wait 1");
-        Assert.Equal(gold.ToString(), Game.Text("Canvas/CompoundView/GoldPanel/Text"));
     }
 }

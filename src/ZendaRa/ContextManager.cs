@@ -42,10 +42,6 @@ namespace ZendaRa
             if (nextView == null)
             {
                 nextView = CreateView(nextContext.ViewType);
-                if (nextView == null)
-                {
-                    return;
-                }
                 nextView.InitOnce();
             }
             // Drawn above the views made or entered before it.
@@ -59,11 +55,6 @@ namespace ZendaRa
         /// </summary>
         public void Pop()
         {
-            if (contextStack.Count == 0)
-            {
-                return;
-            }
-
             BaseContext curContext = contextStack.Pop();
             BaseView curView = GetView(curContext.ViewType);
             if (curView != null)
@@ -79,10 +70,7 @@ namespace ZendaRa
                 {
                     lastView = CreateView(lastContext.ViewType);
                 }
-                if (lastView != null)
-                {
-                    lastView.OnResume(lastContext);
-                }
+                lastView.OnResume(lastContext);
             }
         }
 
@@ -92,7 +80,7 @@ namespace ZendaRa
         private BaseView GetView(UIType uiType)
         {
             BaseView view;
-            if (uiType != null && viewDictionary.TryGetValue(uiType.Name, out view) && view != null)
+            if (viewDictionary.TryGetValue(uiType.Name, out view) && view != null)
             {
                 return view;
             }
@@ -101,15 +89,8 @@ namespace ZendaRa
 
         private BaseView CreateView(UIType uiType)
         {
-            if (uiType == null)
-            {
-                return null;
-            }
             BaseView view = Singleton<UIManager>.Instance.CreateView(uiType);
-            if (view != null)
-            {
-                viewDictionary[uiType.Name] = view;
-            }
+            viewDictionary[uiType.Name] = view;
             return view;
         }
     }

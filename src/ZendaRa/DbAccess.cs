@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using Mono.Data.Sqlite;
-using UnityEngine;
 
 namespace ZendaRa
 {
@@ -22,17 +21,10 @@ namespace ZendaRa
             dbConnection = new SqliteConnection("Data Source=" + databasePath);
             dbConnection.Open();
 
-            if (File.Exists(schemaPath))
+            using (SqliteCommand command = dbConnection.CreateCommand())
             {
-                using (SqliteCommand command = dbConnection.CreateCommand())
-                {
-                    command.CommandText = File.ReadAllText(schemaPath);
-                    command.ExecuteNonQuery();
-                }
-            }
-            else
-            {
-                Debug.LogError("Database schema not found: " + schemaPath);
+                command.CommandText = File.ReadAllText(schemaPath);
+                command.ExecuteNonQuery();
             }
         }
 

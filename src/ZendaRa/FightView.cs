@@ -69,19 +69,6 @@ namespace ZendaRa
             gameObject.SetActive(false);
         }
 
-        /// <summary>
-        /// Stays on screen under the clearance reward.
-        /// </summary>
-        public override void OnPause(BaseContext context)
-        {
-            base.OnPause(context);
-        }
-
-        public override void OnResume(BaseContext context)
-        {
-            base.OnResume(context);
-        }
-
         void OnDestroy()
         {
             RemoveListeners();
@@ -118,7 +105,7 @@ namespace ZendaRa
         void OnNextWave(object sender, EventArgs e)
         {
             WaveEventArgs waveEventArgs = e as WaveEventArgs;
-            int wave = waveEventArgs != null ? waveEventArgs.WaveIndex + 1 : 1;
+            int wave = waveEventArgs.WaveIndex + 1;
             waveText.text = string.Format(LTLocalization.GetText("fight_wave"), wave);
             AudioManager.Instance.PlayTone(ToneType.UI_RoundStart);
             StopAllCoroutines();

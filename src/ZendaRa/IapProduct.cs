@@ -10,7 +10,6 @@ namespace ZendaRa
     public class IapProduct
     {
         public string productId;
-        public IapProductType productType;
         public string priceTag;
         public int coinCount;
     }

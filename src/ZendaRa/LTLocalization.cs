@@ -27,7 +27,7 @@ namespace ZendaRa
         }
 
         /// <summary>
-        /// A key missing from the table, or a missing table, gives the key itself.
+        /// A key missing from the table gives the key itself.
         /// </summary>
         public static string GetText(string key)
         {
@@ -35,11 +35,6 @@ namespace ZendaRa
             {
                 string path = Application.streamingAssetsPath + "/Language/" + LanguageType + ".json";
                 languageData = SaveHelper.ReadData(path);
-                if (languageData == null)
-                {
-                    Debug.LogError("Language table not found: " + path);
-                    return key;
-                }
             }
             string text;
             if (languageData.LanguageData.TryGetValue(key, out text))

@@ -83,9 +83,6 @@ namespace ZendaRa
         public RewardVideoChanel AvailableRewardVideoChanel ()
         {
             int configured = OnlineConfig.Instance != null ? OnlineConfig.Instance.RewardVideoChanel : (int) RewardVideoChanel.UNITY;
-            if (!Enum.IsDefined (typeof (RewardVideoChanel), configured)) {
-                return RewardVideoChanel.NONE;
-            }
             RewardVideoChanel chanel = (RewardVideoChanel) configured;
             if (chanel == RewardVideoChanel.NONE || !AdService.IsRewardedVideoReady (chanel.ToString ())) {
                 return RewardVideoChanel.NONE;
@@ -107,9 +104,7 @@ namespace ZendaRa
                 if (!finished) {
                     return;
                 }
-                if (StrategyGameData.Instance != null) {
-                    StrategyGameData.Instance.profile.AdsCount++;
-                }
+                StrategyGameData.Instance.profile.AdsCount++;
                 if (finishedEvent != null) {
                     finishedEvent ();
                 }
@@ -117,8 +112,7 @@ namespace ZendaRa
         }
 
         /// <summary>
-        /// Buys a coin pack. A paid answer adds the pack's coins to the gold first; either answer is
-        /// then posted as IAP_EVENT with IapEventArgs.
+        /// Buys a coin pack. A paid answer adds the pack's coins to the gold.
         /// </summary>
         public void BuyProduct (IapProduct product)
         {
@@ -126,7 +120,6 @@ namespace ZendaRa
                 if (paid) {
                     StrategyGameData.Instance.profile.Gold += product.coinCount;
                 }
-                Singleton<XJEventManager>.Instance.PostNotification (XJEventType.IAP_EVENT, this, new IapEventArgs (paid, product));
             });
         }
     }

@@ -6,21 +6,18 @@ namespace ZendaRa
 {
     /// <summary>
     /// Object pools, one per path. Pooled objects wait inactive under this object; a pool that
-    /// runs dry grows by inflationType (INCREMENT: one more object, DOUBLE: as many as it holds).
+    /// runs dry grows by one object.
     /// </summary>
     [DisallowMultipleComponent]
     public class ResourceManager : MonoBehaviour
     {
         public static ResourceManager Instance;
 
-        public PoolInflationType inflationType = PoolInflationType.INCREMENT;
-
         class Pool
         {
             public Type componentType;
             public bool makeWithoutPrefab;
             public GameObject prefab;
-            public int size;
             public Stack<GameObject> freeObjects = new Stack<GameObject>();
         }
 
@@ -38,50 +35,31 @@ namespace ZendaRa
 
         /// <summary>
         /// Hands out an active object of the pool named path. The first request makes the pool
-        /// with initialCount objects when autoCreate is set, and returns null otherwise. The objects
-        /// are made from the prefab at the Resources path, or, with makeWithoutPrefab, as empty
-        /// objects named path; componentType (a PoolObject) is added when the prefab lacks it and
-        /// its Init runs once per object.
+        /// with initialCount objects, made from the prefab at the Resources path, or, with
+        /// makeWithoutPrefab, as empty objects named path; componentType (a PoolObject) is added
+        /// when the prefab lacks it and its Init runs once per object.
         /// </summary>
         public GameObject GetObjectFromPool(string path, bool autoCreate, int initialCount, Type componentType, bool makeWithoutPrefab = false)
         {
             Pool pool;
             if (!poolDictionary.TryGetValue(path, out pool))
             {
-                if (!autoCreate)
-                {
-                    return null;
-                }
                 pool = new Pool();
                 pool.componentType = componentType;
                 pool.makeWithoutPrefab = makeWithoutPrefab;
                 if (!makeWithoutPrefab)
                 {
                     pool.prefab = Resources.Load<GameObject>(path);
-                    if (pool.prefab == null)
-                    {
-                        Debug.LogError("No prefab for pool " + path);
-                        return null;
-                    }
                 }
                 poolDictionary.Add(path, pool);
                 Inflate(path, pool, Mathf.Max(initialCount, 1));
             }
 
-            GameObject go = null;
-            // Objects destroyed with a scene while handed out are dropped.
-            while (go == null)
+            if (pool.freeObjects.Count == 0)
             {
-                if (pool.freeObjects.Count == 0)
-                {
-                    Inflate(path, pool, inflationType == PoolInflationType.DOUBLE ? Mathf.Max(pool.size, 1) : 1);
-                }
-                go = pool.freeObjects.Pop();
-                if (go == null)
-                {
-                    pool.size--;
-                }
+                Inflate(path, pool, 1);
             }
+            GameObject go = pool.freeObjects.Pop();
 
             go.GetComponent<PoolObject>().isPooled = false;
             go.SetActive(true);
@@ -135,7 +113,6 @@ namespace ZendaRa
                 poolObject.isPooled = true;
                 go.SetActive(false);
                 pool.freeObjects.Push(go);
-                pool.size++;
             }
         }
     }

@@ -60,11 +60,6 @@ namespace ZendaRa
                     sceneName = item.sceneName;
                 }
             }
-            if (sceneName == null)
-            {
-                Debug.LogError ("No scene name for " + sceneType);
-                return;
-            }
 
             SceneTransitionType transitionType = SceneTransitionType.TILES;
             foreach (SceneTypeToSceneTransition item in config.sceneToTransitionArray)
@@ -83,12 +78,7 @@ namespace ZendaRa
                     prefabPath = item.prefabPath;
                 }
             }
-            GameObject prefab = prefabPath == null ? null : Resources.Load<GameObject> (prefabPath);
-            if (prefab == null)
-            {
-                Debug.LogError ("No transition prefab for " + transitionType);
-                return;
-            }
+            GameObject prefab = Resources.Load<GameObject> (prefabPath);
 
             lastScene = currentScene;
             currentScene = sceneType;

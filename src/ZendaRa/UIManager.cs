@@ -15,17 +15,9 @@ namespace ZendaRa
         public void Init()
         {
             GameObject canvasObj = GameObject.Find("Canvas");
-            if (canvasObj == null)
-            {
-                Debug.LogError("Canvas not found");
-                return;
-            }
             canvas = canvasObj.transform;
         }
 
-        /// <summary>
-        /// Returns null for a name that is not in the UI config.
-        /// </summary>
         public UIType GetUIType(string name)
         {
             UIConfig[] uiConfig = ZendaRaData.Instance.uiConfig;
@@ -36,7 +28,6 @@ namespace ZendaRa
                     return new UIType(uiConfig[i].name, uiConfig[i].resoucePath);
                 }
             }
-            Debug.LogError("UI type not found: " + name);
             return null;
         }
 
@@ -46,11 +37,6 @@ namespace ZendaRa
         public BaseView CreateView(UIType uiType)
         {
             GameObject prefab = Resources.Load<GameObject>(uiType.Path);
-            if (prefab == null)
-            {
-                Debug.LogError("View prefab not found: " + uiType.Path);
-                return null;
-            }
             GameObject viewObj = Object.Instantiate(prefab, canvas);
             viewObj.name = uiType.Name;
             return viewObj.GetComponent<BaseView>();

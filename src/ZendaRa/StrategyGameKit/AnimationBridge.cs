@@ -19,9 +19,6 @@ namespace ZendaRa.StrategyGameKit {
 		protected Animator animator;
 
 		public void Init(Character character) {
-			if (this.character != null) {
-				this.character.ChangeAnimationState -= OnChangeAnimationState;
-			}
 			this.character = character;
 			animator = GetComponentInChildren<Animator>(true);
 			character.ChangeAnimationState += OnChangeAnimationState;

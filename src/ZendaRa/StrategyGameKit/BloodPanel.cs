@@ -37,12 +37,7 @@ namespace ZendaRa.StrategyGameKit {
 			background.sortingOrder = sortingOrder;
 			bar.sortingOrder = sortingOrder;
 			int spriteIndex = isPlayer ? 0 : 1;
-			if (MonsterCraftGameData.Instance != null
-			    && MonsterCraftGameData.Instance.UISpriteArray != null
-			    && MonsterCraftGameData.Instance.UISpriteArray.BloodBarSpriteArray != null
-			    && MonsterCraftGameData.Instance.UISpriteArray.BloodBarSpriteArray.Length > spriteIndex) {
-				bar.sprite = MonsterCraftGameData.Instance.UISpriteArray.BloodBarSpriteArray[spriteIndex];
-			}
+			bar.sprite = MonsterCraftGameData.Instance.UISpriteArray.BloodBarSpriteArray[spriteIndex];
 			ShowBar();
 		}
 

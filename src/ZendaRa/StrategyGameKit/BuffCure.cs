@@ -5,7 +5,7 @@ namespace ZendaRa.StrategyGameKit {
 
 	/// <summary>
 	/// Heals value blood every interval seconds until duration has passed, then removes itself.
-	/// An interval of 0 or less heals once. Healing stops when the character dies.
+	/// Healing stops when the character dies.
 	/// </summary>
 	public class BuffCure : Buff {
 
@@ -15,18 +15,14 @@ namespace ZendaRa.StrategyGameKit {
 		}
 
 		IEnumerator Cure() {
-			if (buffData.interval <= 0f) {
-				Heal();
-			} else {
-				float time = buffData.interval;
-				while (time <= buffData.duration) {
-					yield return new WaitForSeconds(buffData.interval);
-					if (character.State == CharacterState.DEAD) {
-						break;
-					}
-					Heal();
-					time += buffData.interval;
+			float time = buffData.interval;
+			while (time <= buffData.duration) {
+				yield return new WaitForSeconds(buffData.interval);
+				if (character.State == CharacterState.DEAD) {
+					break;
 				}
+				Heal();
+				time += buffData.interval;
 			}
 			Destroy(this);
 		}

@@ -123,9 +123,7 @@ namespace ZendaRa.StrategyGameKit {
 			int layer = LayerMask.NameToLayer(characterType == CharacterType.Player ? "Player" : "Opponent");
 			gameObject.layer = layer;
 			CharacterHurtBox hurtBox = GetComponentInChildren<CharacterHurtBox>(true);
-			if (hurtBox != null) {
-				hurtBox.gameObject.layer = layer;
-			}
+			hurtBox.gameObject.layer = layer;
 
 			body = transform.GetChild(1);
 			lastFacedDirection = characterType == CharacterType.Player ? 1 : -1;
@@ -133,10 +131,8 @@ namespace ZendaRa.StrategyGameKit {
 			ApplyFacing();
 
 			feet = GetComponentInChildren<NoAllocationSmartcast>(true);
-			if (feet != null) {
-				feet.Mob = this;
-				feet.LayerMask = 1 << LayerMask.NameToLayer("Ground");
-			}
+			feet.Mob = this;
+			feet.LayerMask = 1 << LayerMask.NameToLayer("Ground");
 			bloodPanel = GetComponent<BloodPanel>();
 
 			Attacks = GetComponent<Attacks>();
@@ -157,16 +153,12 @@ namespace ZendaRa.StrategyGameKit {
 			BlastUpMovement.Init(this);
 			DamageMovement.Init(this);
 			// Last, because passive attacks go off inside Init.
-			Attacks.attacks = new List<AttackData>();
 			Attacks.Init(this);
 
 			UpdateAnimation(true);
 		}
 
 		void Update() {
-			if (CharacterData == null) {
-				return;
-			}
 			previousVelocity = velocity;
 			bool attackStarted = false;
 			switch (state) {
@@ -238,15 +230,9 @@ namespace ZendaRa.StrategyGameKit {
 			velocity = Vector2.zero;
 			moveDirection.horizontalDirection = Direction.None;
 
-			if (ParticleManager.Instance != null) {
-				ParticleManager.Instance.PlayEffect(CharacterData.deathEffeckId, RightSidesPosition);
-			}
-			if (AudioManager.Instance != null) {
-				AudioManager.Instance.PlayTone(ToneType.tone_si);
-			}
-			if (FightSceneManager.Instance != null) {
-				FightSceneManager.Instance.StatisticsData(CharacterId, Time.time - fightStartTime, statisType.time);
-			}
+			ParticleManager.Instance.PlayEffect(CharacterData.deathEffeckId, RightSidesPosition);
+			AudioManager.Instance.PlayTone(ToneType.tone_si);
+			FightSceneManager.Instance.StatisticsData(CharacterId, Time.time - fightStartTime, statisType.time);
 
 			CameraMove cameraMove = CameraMove.Instance;
 			if (IsLastOfSide()) {
@@ -261,9 +247,6 @@ namespace ZendaRa.StrategyGameKit {
 		}
 
 		bool IsLastOfSide() {
-			if (CharacterLoader.Instance == null) {
-				return false;
-			}
 			List<Character> team = CharacterType == CharacterType.Player
 				? CharacterLoader.Instance.PlayerTeamList
 				: CharacterLoader.Instance.OpponentTeamList;
@@ -338,9 +321,7 @@ namespace ZendaRa.StrategyGameKit {
 		/// </summary>
 		public void FinishedAttack() {
 			SetVelocityX(0f);
-			if (Attacks != null) {
-				UpdateAnimation(false);
-			}
+			UpdateAnimation(false);
 		}
 
 		/// <summary>
@@ -450,10 +431,8 @@ namespace ZendaRa.StrategyGameKit {
 			} else {
 				position += transform.up * y;
 			}
-			if (CameraMove.Instance != null) {
-				Vector2 limitation = CameraMove.Instance.ScreenLimitation;
-				position.x = Mathf.Clamp(position.x, limitation.x - Attacks.MaxScreenBoundGap, limitation.y + Attacks.MaxScreenBoundGap);
-			}
+			Vector2 limitation = CameraMove.Instance.ScreenLimitation;
+			position.x = Mathf.Clamp(position.x, limitation.x - Attacks.MaxScreenBoundGap, limitation.y + Attacks.MaxScreenBoundGap);
 			transform.position = position;
 		}
 		#endregion

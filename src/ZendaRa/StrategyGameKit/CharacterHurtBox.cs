@@ -64,10 +64,8 @@ namespace ZendaRa.StrategyGameKit
 				bloodPanel.critical = false;
 			}
 			this.character.Blood = Mathf.Clamp (this.character.Blood - damageValue, 0f, this.character.MaxBlood);
-			if (damageValue > 0) {
-				FightSceneManager.Instance.StatisticsData (damageBoxCharacter.CharacterId, damageValue, statisType.damage);
-				FightSceneManager.Instance.StatisticsData (this.character.CharacterId, damageValue, statisType.take_damage);
-			}
+			FightSceneManager.Instance.StatisticsData (damageBoxCharacter.CharacterId, damageValue, statisType.damage);
+			FightSceneManager.Instance.StatisticsData (this.character.CharacterId, damageValue, statisType.take_damage);
 			bloodPanel.critical = false;
 			if (this.character.Blood <= 0) {
 				this.character.State = CharacterState.DEAD;
