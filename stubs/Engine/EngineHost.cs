@@ -35,28 +35,38 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> SceneObjects()
         {
-            return objects.Where(o => !o.destroyed && !IsPrefabTree(o)).ToArray();
+            return objects.Where(go => !go.destroyed && !IsPrefabTree(go)).ToArray();
         }
 
         static bool IsPrefabTree(GameObject go) { return go.transform.root.gameObject.isPrefab; }
 
         public static IEnumerable<GameObject> Roots()
         {
-            return objects.Where(o => !o.destroyed && o.transform.parentField == null && !o.isPrefab).ToArray();
+            return objects.Where(go => !go.destroyed && go.transform.parentField == null && !go.isPrefab).ToArray();
         }
 
         internal static IEnumerable<GameObject> Subtree(GameObject root)
         {
             yield return root;
-            foreach (var c in root.transform.children.ToArray())
-                foreach (var g in Subtree(c.go)) yield return g;
+            foreach (var child in root.transform.children.ToArray())
+            {
+                foreach (var descendant in Subtree(child.go))
+                {
+                    yield return descendant;
+                }
+            }
         }
 
         /// <summary>Clears the whole world and the engine's caches, as a new process would.</summary>
         public static void Reset()
         {
             foreach (var go in objects.ToArray())
-                if (!go.destroyed && go.transform.parentField == null) DestroyNow(go);
+            {
+                if (!go.destroyed && go.transform.parentField == null)
+                {
+                    DestroyNow(go);
+                }
+            }
             objects.Clear();
             destroyQueue.Clear();
             pendingScene = null;
@@ -77,153 +87,207 @@ namespace UnityEngine
         {
             string key = type.FullName + ":" + name + ":" + parameters;
             MethodInfo found;
-            if (methodCache.TryGetValue(key, out found)) return found;
-            for (var t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+            if (methodCache.TryGetValue(key, out found))
             {
-                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == parameters);
-                if (found != null) break;
+                return found;
+            }
+            for (var current = type; current != null && current != typeof(MonoBehaviour) && current != typeof(object); current = current.BaseType)
+            {
+                found = current.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                    .FirstOrDefault(method => method.Name == name && method.GetParameters().Length == parameters);
+                if (found != null)
+                {
+                    break;
+                }
             }
             methodCache[key] = found;
             return found;
         }
 
-        internal static object CallMethod(object target, string name, params object[] args)
+        internal static object CallMethod(object target, string name, params object[] arguments)
         {
-            var m = FindMethod(target.GetType(), name, args.Length);
-            if (m == null) return null;
+            var method = FindMethod(target.GetType(), name, arguments.Length);
+            if (method == null)
+            {
+                return null;
+            }
             try
             {
-                return m.Invoke(target, args);
+                return method.Invoke(target, arguments);
             }
-            catch (TargetInvocationException e)
+            catch (TargetInvocationException exception)
             {
-                Report(e.InnerException ?? e);
+                Report(exception.InnerException ?? exception);
                 return null;
             }
         }
 
-        internal static void Report(Exception e)
+        internal static void Report(Exception exception)
         {
             ExceptionCount++;
-            Console.WriteLine("[exception] " + e);
+            Console.WriteLine("[exception] " + exception);
         }
 
         internal static Component CreateComponent(GameObject go, Type type)
         {
-            var c = (Component)Activator.CreateInstance(type, true);
-            c.go = go;
-            go.components.Add(c);
-            InitSerializedFields(c);
-            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (go.GetComponent(req.m_Type0) == null && !req.m_Type0.IsAbstract) CreateComponent(go, req.m_Type0);
-            return c;
+            var component = (Component)Activator.CreateInstance(type, true);
+            component.go = go;
+            go.components.Add(component);
+            InitSerializedFields(component);
+            foreach (RequireComponent requirement in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (go.GetComponent(requirement.m_Type0) == null && !requirement.m_Type0.IsAbstract)
+                {
+                    CreateComponent(go, requirement.m_Type0);
+                }
+            }
+            return component;
         }
 
         /// <summary>As Unity's serializer does, a new script's serialized class, array and list fields are never null.</summary>
-        static void InitSerializedFields(Component c)
+        static void InitSerializedFields(Component component)
         {
-            for (var t = c.GetType(); t != null && t.Assembly != typeof(EngineHost).Assembly; t = t.BaseType)
+            for (var current = component.GetType(); current != null && current.Assembly != typeof(EngineHost).Assembly; current = current.BaseType)
             {
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (var field in current.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.GetValue(c) != null || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
-                    var type = f.FieldType;
-                    if (type.IsArray && type.GetArrayRank() == 1) f.SetValue(c, Array.CreateInstance(type.GetElementType(), 0));
-                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(type));
+                    if (field.GetValue(component) != null || field.IsNotSerialized || !(field.IsPublic || field.IsDefined(typeof(SerializeField), false)))
+                    {
+                        continue;
+                    }
+                    var type = field.FieldType;
+                    if (type.IsArray && type.GetArrayRank() == 1)
+                    {
+                        field.SetValue(component, Array.CreateInstance(type.GetElementType(), 0));
+                    }
+                    else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    {
+                        field.SetValue(component, Activator.CreateInstance(type));
+                    }
                     else if (type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
                         && !typeof(Delegate).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
-                        f.SetValue(c, Activator.CreateInstance(type));
+                    {
+                        field.SetValue(component, Activator.CreateInstance(type));
+                    }
                 }
             }
         }
 
         /// <summary>Brings a component's Awake/OnEnable/OnDisable state in line with its object.</summary>
-        internal static void Refresh(Component c)
+        internal static void Refresh(Component component)
         {
-            if (c.destroyed || c.go == null) return;
-            bool active = c.go.activeInHierarchy;
-            if (active && !c.awoken)
+            if (component.destroyed || component.go == null)
             {
-                c.awoken = true;
-                CallMethod(c, "Awake");
-                if (c.destroyed) return;
+                return;
             }
-            var b = c as Behaviour;
-            if (b == null) return;
-            bool want = c.go.activeInHierarchy && b.enabledField;
-            if (want && !b.live)
+            bool active = component.go.activeInHierarchy;
+            if (active && !component.awoken)
             {
-                b.live = true;
-                CallMethod(b, "OnEnable");
+                component.awoken = true;
+                CallMethod(component, "Awake");
+                if (component.destroyed)
+                {
+                    return;
+                }
             }
-            else if (!want && b.live)
+            var behaviour = component as Behaviour;
+            if (behaviour == null)
             {
-                b.live = false;
-                CallMethod(b, "OnDisable");
-                var mb = b as MonoBehaviour;
-                if (mb != null && !c.go.activeInHierarchy) mb.StopAllCoroutines();
+                return;
+            }
+            bool want = component.go.activeInHierarchy && behaviour.enabledField;
+            if (want && !behaviour.live)
+            {
+                behaviour.live = true;
+                CallMethod(behaviour, "OnEnable");
+            }
+            else if (!want && behaviour.live)
+            {
+                behaviour.live = false;
+                CallMethod(behaviour, "OnDisable");
+                var monoBehaviour = behaviour as MonoBehaviour;
+                if (monoBehaviour != null && !component.go.activeInHierarchy)
+                {
+                    monoBehaviour.StopAllCoroutines();
+                }
             }
         }
 
         internal static void RefreshTree(GameObject root)
         {
             foreach (var go in Subtree(root).ToArray())
-                foreach (var c in go.components.ToArray()) Refresh(c);
+            {
+                foreach (var component in go.components.ToArray())
+                {
+                    Refresh(component);
+                }
+            }
         }
 
         // ---------------------------------------------------------------- coroutines
 
         /// <summary>Runs a coroutine until its next yield; false once it has ended.</summary>
-        internal static bool Advance(Coroutine co)
+        internal static bool Advance(Coroutine coroutine)
         {
-            co.waitingOn = null;
-            while (!co.done)
+            coroutine.waitingOn = null;
+            while (!coroutine.done)
             {
-                var top = co.stack.Peek();
+                var top = coroutine.stack.Peek();
                 bool more;
                 try
                 {
                     more = top.MoveNext();
                 }
-                catch (Exception e)
+                catch (Exception exception)
                 {
-                    Report(e);
+                    Report(exception);
                     more = false;
-                    co.stack.Clear();
+                    coroutine.stack.Clear();
                 }
                 if (!more)
                 {
-                    if (co.stack.Count > 0) co.stack.Pop();
-                    if (co.stack.Count == 0)
+                    if (coroutine.stack.Count > 0)
                     {
-                        co.done = true;
-                        co.owner.coroutines.Remove(co);
+                        coroutine.stack.Pop();
+                    }
+                    if (coroutine.stack.Count == 0)
+                    {
+                        coroutine.done = true;
+                        coroutine.owner.coroutines.Remove(coroutine);
                         return false;
                     }
                     continue;
                 }
-                var y = top.Current;
-                if (y is IEnumerator)
+                var yielded = top.Current;
+                if (yielded is IEnumerator)
                 {
-                    co.stack.Push((IEnumerator)y);
+                    coroutine.stack.Push((IEnumerator)yielded);
                     continue;
                 }
-                co.yieldFrame = Time.frameCount;
-                co.waitingOn = y;
-                var wait = y as WaitForSeconds;
-                if (wait != null) co.resumeTime = Time.time + wait.seconds;
+                coroutine.yieldFrame = Time.frameCount;
+                coroutine.waitingOn = yielded;
+                var wait = yielded as WaitForSeconds;
+                if (wait != null)
+                {
+                    coroutine.resumeTime = Time.time + wait.seconds;
+                }
                 return true;
             }
             return false;
         }
 
-        static bool Ready(Coroutine co)
+        static bool Ready(Coroutine coroutine)
         {
-            var other = co.waitingOn as Coroutine;
-            if (other != null) return other.done;
-            if (co.waitingOn is WaitForSeconds) return Time.frameCount > co.yieldFrame && Time.time >= co.resumeTime - 1e-4f;
-            return Time.frameCount > co.yieldFrame;
+            var other = coroutine.waitingOn as Coroutine;
+            if (other != null)
+            {
+                return other.done;
+            }
+            if (coroutine.waitingOn is WaitForSeconds)
+            {
+                return Time.frameCount > coroutine.yieldFrame && Time.time >= coroutine.resumeTime - 1e-4f;
+            }
+            return Time.frameCount > coroutine.yieldFrame;
         }
 
         // ---------------------------------------------------------------- frame loop
@@ -233,33 +297,71 @@ namespace UnityEngine
         {
             Time.Advance();
             var behaviours = LiveBehaviours();
-            foreach (var mb in behaviours)
+            foreach (var behaviour in behaviours)
             {
-                if (mb.started || !mb.live || mb.destroyed) continue;
-                mb.started = true;
-                var result = CallMethod(mb, "Start") as IEnumerator;
-                if (result != null && !mb.destroyed) mb.StartCoroutine(result);
+                if (behaviour.started || !behaviour.live || behaviour.destroyed)
+                {
+                    continue;
+                }
+                behaviour.started = true;
+                var result = CallMethod(behaviour, "Start") as IEnumerator;
+                if (result != null && !behaviour.destroyed)
+                {
+                    behaviour.StartCoroutine(result);
+                }
             }
-            foreach (var mb in behaviours)
-                if (mb.live && mb.started && !mb.destroyed) CallMethod(mb, "Update");
-            foreach (var mb in behaviours)
-                foreach (var co in mb.coroutines.ToArray())
-                    if (!co.done && mb.live && Ready(co)) Advance(co);
-            foreach (var mb in behaviours)
-                if (mb.live && mb.started && !mb.destroyed) CallMethod(mb, "LateUpdate");
+            foreach (var behaviour in behaviours)
+            {
+                if (behaviour.live && behaviour.started && !behaviour.destroyed)
+                {
+                    CallMethod(behaviour, "Update");
+                }
+            }
+            foreach (var behaviour in behaviours)
+            {
+                foreach (var coroutine in behaviour.coroutines.ToArray())
+                {
+                    if (!coroutine.done && behaviour.live && Ready(coroutine))
+                    {
+                        Advance(coroutine);
+                    }
+                }
+            }
+            foreach (var behaviour in behaviours)
+            {
+                if (behaviour.live && behaviour.started && !behaviour.destroyed)
+                {
+                    CallMethod(behaviour, "LateUpdate");
+                }
+            }
             var frame = OnFrame;
             if (frame != null)
             {
-                try { frame(); } catch (Exception e) { Report(e); }
+                try
+                {
+                    frame();
+                }
+                catch (Exception exception)
+                {
+                    Report(exception);
+                }
             }
-            foreach (var mb in behaviours)
-                if (mb.live && !mb.destroyed) CallMethod(mb, "OnGUI");
+            foreach (var behaviour in behaviours)
+            {
+                if (behaviour.live && !behaviour.destroyed)
+                {
+                    CallMethod(behaviour, "OnGUI");
+                }
+            }
             EndOfFrame();
         }
 
         public static void RunFrames(int frames)
         {
-            for (int i = 0; i < frames && !QuitRequested; i++) Step();
+            for (int i = 0; i < frames && !QuitRequested; i++)
+            {
+                Step();
+            }
         }
 
         public static void RunSeconds(float seconds)
@@ -272,11 +374,17 @@ namespace UnityEngine
             var list = new List<MonoBehaviour>();
             foreach (var go in objects.ToArray())
             {
-                if (go.destroyed) continue;
-                foreach (var c in go.components)
+                if (go.destroyed)
                 {
-                    var mb = c as MonoBehaviour;
-                    if (mb != null && mb.live) list.Add(mb);
+                    continue;
+                }
+                foreach (var component in go.components)
+                {
+                    var behaviour = component as MonoBehaviour;
+                    if (behaviour != null && behaviour.live)
+                    {
+                        list.Add(behaviour);
+                    }
                 }
             }
             return list;
@@ -284,13 +392,16 @@ namespace UnityEngine
 
         static void EndOfFrame()
         {
-            var due = destroyQueue.Where(p => p.Value <= Time.time + 1e-4f).ToList();
-            foreach (var p in due)
+            var due = destroyQueue.Where(entry => entry.Value <= Time.time + 1e-4f).ToList();
+            foreach (var entry in due)
             {
-                destroyQueue.Remove(p);
-                if (!p.Key.destroyed) DestroyNow(p.Key);
+                destroyQueue.Remove(entry);
+                if (!entry.Key.destroyed)
+                {
+                    DestroyNow(entry.Key);
+                }
             }
-            objects.RemoveAll(o => o.destroyed);
+            objects.RemoveAll(go => go.destroyed);
             if (pendingScene != null)
             {
                 var scene = pendingScene;
@@ -303,15 +414,23 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             foreach (var root in Roots())
-                if (!root.dontDestroyOnLoad) DestroyNow(root);
-            objects.RemoveAll(o => o.destroyed);
+            {
+                if (!root.dontDestroyOnLoad)
+                {
+                    DestroyNow(root);
+                }
+            }
+            objects.RemoveAll(go => go.destroyed);
             LoadedScene = name;
-            if (SceneBuilder != null) SceneBuilder(name);
+            if (SceneBuilder != null)
+            {
+                SceneBuilder(name);
+            }
         }
 
         internal static void RequestScene(string name) { pendingScene = name; }
 
-        internal static void ScheduleDestroy(Object obj, float t)
+        internal static void ScheduleDestroy(Object obj, float delay)
         {
             var go = obj as GameObject;
             if (go == null && !(obj is Component))
@@ -319,7 +438,7 @@ namespace UnityEngine
                 obj.destroyed = true;
                 return;
             }
-            destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t));
+            destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
         }
 
         internal static void DestroyNow(Object obj)
@@ -327,52 +446,80 @@ namespace UnityEngine
             var go = obj as GameObject;
             if (go != null)
             {
-                if (go.destroyed) return;
-                foreach (var child in go.transform.children.ToArray()) DestroyNow(child.go);
+                if (go.destroyed)
+                {
+                    return;
+                }
+                foreach (var child in go.transform.children.ToArray())
+                {
+                    DestroyNow(child.go);
+                }
                 bool wasActive = go.activeInHierarchy;
-                foreach (var c in go.components.ToArray()) DestroyComponent(c, wasActive);
+                foreach (var attached in go.components.ToArray())
+                {
+                    DestroyComponent(attached, wasActive);
+                }
                 go.destroyed = true;
-                if (go.transform.parentField != null) go.transform.parentField.children.Remove(go.transform);
+                if (go.transform.parentField != null)
+                {
+                    go.transform.parentField.children.Remove(go.transform);
+                }
                 return;
             }
-            var comp = obj as Component;
-            if (comp != null)
+            var component = obj as Component;
+            if (component != null)
             {
-                if (comp is Transform) { DestroyNow(comp.go); return; }
-                DestroyComponent(comp, comp.go.activeInHierarchy);
-                comp.go.components.Remove(comp);
+                if (component is Transform)
+                {
+                    DestroyNow(component.go);
+                    return;
+                }
+                DestroyComponent(component, component.go.activeInHierarchy);
+                component.go.components.Remove(component);
                 return;
             }
             obj.destroyed = true;
         }
 
-        static void DestroyComponent(Component c, bool wasActive)
+        static void DestroyComponent(Component component, bool wasActive)
         {
-            if (c.destroyed) return;
-            var b = c as Behaviour;
-            if (b != null && b.live)
+            if (component.destroyed)
             {
-                b.live = false;
-                CallMethod(b, "OnDisable");
+                return;
             }
-            var mb = c as MonoBehaviour;
-            if (mb != null) mb.StopAllCoroutines();
-            if (c.awoken) CallMethod(c, "OnDestroy");
-            c.destroyed = true;
+            var behaviour = component as Behaviour;
+            if (behaviour != null && behaviour.live)
+            {
+                behaviour.live = false;
+                CallMethod(behaviour, "OnDisable");
+            }
+            var monoBehaviour = component as MonoBehaviour;
+            if (monoBehaviour != null)
+            {
+                monoBehaviour.StopAllCoroutines();
+            }
+            if (component.awoken)
+            {
+                CallMethod(component, "OnDestroy");
+            }
+            component.destroyed = true;
         }
 
         /// <summary>Tells every live behaviour that the application was paused or resumed.</summary>
         public static void ApplicationPause(bool paused)
         {
-            foreach (var mb in LiveBehaviours()) CallMethod(mb, "OnApplicationPause", paused);
+            foreach (var behaviour in LiveBehaviours())
+            {
+                CallMethod(behaviour, "OnApplicationPause", paused);
+            }
         }
 
         // ---------------------------------------------------------------- Instantiate
 
         internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
         {
-            var srcGo = original as GameObject ?? (original as Component)?.gameObject;
-            if (srcGo == null)
+            var sourceGo = original as GameObject ?? (original as Component)?.gameObject;
+            if (sourceGo == null)
             {
                 var copy = (Object)Activator.CreateInstance(original.GetType(), true);
                 CopyFields(original, copy, new Dictionary<object, object>());
@@ -380,51 +527,63 @@ namespace UnityEngine
                 return copy;
             }
             var map = new Dictionary<object, object>();
-            var rootCopy = CloneTree(srcGo, map);
-            rootCopy.name = srcGo.name + "(Clone)";
+            var rootCopy = CloneTree(sourceGo, map);
+            rootCopy.name = sourceGo.name + "(Clone)";
             foreach (var pair in map.ToArray())
             {
-                var src = pair.Key as Component;
-                if (src != null) CopyFields(src, pair.Value, map);
+                var source = pair.Key as Component;
+                if (source != null)
+                {
+                    CopyFields(source, pair.Value, map);
+                }
             }
             rootCopy.isPrefab = false;
             if (parent != null)
             {
                 rootCopy.transform.parentField = parent;
                 parent.children.Add(rootCopy.transform);
-                if (worldPositionStays) rootCopy.transform.position = srcGo.transform.position;
+                if (worldPositionStays)
+                {
+                    rootCopy.transform.position = sourceGo.transform.position;
+                }
             }
             RefreshTree(rootCopy);
             return original is GameObject ? (Object)rootCopy : (Object)map[original];
         }
 
-        static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
+        static GameObject CloneTree(GameObject source, Dictionary<object, object> map)
         {
-            var copy = new GameObject(src.name, true);
-            copy.activeField = src.activeField;
-            copy.layer = src.layer;
-            copy.tag = src.tag;
-            map[src] = copy;
-            map[src.transform] = copy.transform;
-            foreach (var c in src.components)
+            var copy = new GameObject(source.name, true);
+            copy.activeField = source.activeField;
+            copy.layer = source.layer;
+            copy.tag = source.tag;
+            map[source] = copy;
+            map[source.transform] = copy.transform;
+            foreach (var component in source.components)
             {
-                if (c is Transform || c.destroyed) continue;
-                var cc = (Component)Activator.CreateInstance(c.GetType(), true);
-                cc.go = copy;
-                copy.components.Add(cc);
-                map[c] = cc;
+                if (component is Transform || component.destroyed)
+                {
+                    continue;
+                }
+                var componentCopy = (Component)Activator.CreateInstance(component.GetType(), true);
+                componentCopy.go = copy;
+                copy.components.Add(componentCopy);
+                map[component] = componentCopy;
             }
-            var t = src.transform;
-            copy.transform.localPosition = t.localPosition;
-            copy.transform.localRotation = t.localRotation;
-            copy.transform.localScale = t.localScale;
-            foreach (var child in t.children)
+            var sourceTransform = source.transform;
+            copy.transform.localPosition = sourceTransform.localPosition;
+            copy.transform.localRotation = sourceTransform.localRotation;
+            copy.transform.localScale = sourceTransform.localScale;
+            foreach (var child in sourceTransform.children)
             {
-                if (child.go.destroyed) continue;
-                var cc = CloneTree(child.go, map);
-                cc.isPrefab = false;
-                cc.transform.parentField = copy.transform;
-                copy.transform.children.Add(cc.transform);
+                if (child.go.destroyed)
+                {
+                    continue;
+                }
+                var childCopy = CloneTree(child.go, map);
+                childCopy.isPrefab = false;
+                childCopy.transform.parentField = copy.transform;
+                copy.transform.children.Add(childCopy.transform);
             }
             return copy;
         }
@@ -435,52 +594,81 @@ namespace UnityEngine
             "parentField", "children",
         };
 
-        internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
+        internal static void CopyFields(object source, object destination, Dictionary<object, object> map)
         {
-            bool engineType = src.GetType().Assembly == typeof(EngineHost).Assembly;
-            for (var t = src.GetType(); t != null && t != typeof(object); t = t.BaseType)
+            bool engineType = source.GetType().Assembly == typeof(EngineHost).Assembly;
+            for (var current = source.GetType(); current != null && current != typeof(object); current = current.BaseType)
             {
-                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                foreach (var field in current.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (skipFields.Contains(f.Name) && (f.DeclaringType.Assembly == typeof(EngineHost).Assembly)) continue;
-                    if (f.IsInitOnly && f.DeclaringType.Assembly == typeof(EngineHost).Assembly && f.FieldType.IsGenericType) continue;
-                    bool serialized = f.IsPublic || f.IsDefined(typeof(SerializeField), false) || engineType;
-                    if (!serialized || f.IsNotSerialized) continue;
-                    if (typeof(Delegate).IsAssignableFrom(f.FieldType)) continue;
-                    if (f.FieldType == typeof(UnityEngine.Events.UnityEvent) || f.FieldType.IsSubclassOf(typeof(UnityEngine.Events.UnityEventBase)))
+                    if (skipFields.Contains(field.Name) && (field.DeclaringType.Assembly == typeof(EngineHost).Assembly))
+                    {
                         continue;
-                    f.SetValue(dst, CopyValue(f.GetValue(src), map));
+                    }
+                    if (field.IsInitOnly && field.DeclaringType.Assembly == typeof(EngineHost).Assembly && field.FieldType.IsGenericType)
+                    {
+                        continue;
+                    }
+                    bool serialized = field.IsPublic || field.IsDefined(typeof(SerializeField), false) || engineType;
+                    if (!serialized || field.IsNotSerialized)
+                    {
+                        continue;
+                    }
+                    if (typeof(Delegate).IsAssignableFrom(field.FieldType))
+                    {
+                        continue;
+                    }
+                    if (field.FieldType == typeof(UnityEngine.Events.UnityEvent) || field.FieldType.IsSubclassOf(typeof(UnityEngine.Events.UnityEventBase)))
+                    {
+                        continue;
+                    }
+                    field.SetValue(destination, CopyValue(field.GetValue(source), map));
                 }
             }
         }
 
-        static object CopyValue(object v, Dictionary<object, object> map)
+        static object CopyValue(object value, Dictionary<object, object> map)
         {
-            if (v == null) return null;
+            if (value == null)
+            {
+                return null;
+            }
             object mapped;
-            if (v is Object) return map.TryGetValue(v, out mapped) ? mapped : v;
-            var type = v.GetType();
-            if (type.IsPrimitive || type.IsEnum || v is string || type.IsValueType) return v;
+            if (value is Object)
+            {
+                return map.TryGetValue(value, out mapped) ? mapped : value;
+            }
+            var type = value.GetType();
+            if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType)
+            {
+                return value;
+            }
             if (type.IsArray)
             {
-                var a = (Array)v;
-                var copy = Array.CreateInstance(type.GetElementType(), a.Length);
-                for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map), i);
+                var array = (Array)value;
+                var copy = Array.CreateInstance(type.GetElementType(), array.Length);
+                for (int i = 0; i < array.Length; i++)
+                {
+                    copy.SetValue(CopyValue(array.GetValue(i), map), i);
+                }
                 return copy;
             }
-            if (v is IList && type.IsGenericType)
+            if (value is IList && type.IsGenericType)
             {
                 var copy = (IList)Activator.CreateInstance(type);
-                foreach (var e in (IList)v) copy.Add(CopyValue(e, map));
+                foreach (var element in (IList)value)
+                {
+                    copy.Add(CopyValue(element, map));
+                }
                 return copy;
             }
-            if (type.IsDefined(typeof(SerializableAttribute), false) && !(v is IDictionary))
+            if (type.IsDefined(typeof(SerializableAttribute), false) && !(value is IDictionary))
             {
                 var copy = Activator.CreateInstance(type, true);
-                CopyFields(v, copy, map);
+                CopyFields(value, copy, map);
                 return copy;
             }
-            return v;
+            return value;
         }
 
         // ---------------------------------------------------------------- host commands
@@ -493,10 +681,19 @@ namespace UnityEngine
             string first = slash < 0 ? path : path.Substring(0, slash);
             foreach (var root in Roots())
             {
-                if (root.name != first) continue;
-                if (slash < 0) return root;
-                var t = root.transform.Find(path.Substring(slash + 1));
-                if (t != null) return t.go;
+                if (root.name != first)
+                {
+                    continue;
+                }
+                if (slash < 0)
+                {
+                    return root;
+                }
+                var found = root.transform.Find(path.Substring(slash + 1));
+                if (found != null)
+                {
+                    return found.go;
+                }
             }
             return null;
         }
@@ -504,30 +701,46 @@ namespace UnityEngine
         public static string PathOf(GameObject go)
         {
             var parts = new List<string>();
-            for (var t = go.transform; t != null; t = t.parentField) parts.Insert(0, t.go.name);
+            for (var current = go.transform; current != null; current = current.parentField)
+            {
+                parts.Insert(0, current.go.name);
+            }
             return string.Join("/", parts.ToArray());
         }
 
         static PointerEventData Pointer(GameObject target)
         {
-            var e = new PointerEventData(EventSystem.current);
-            e.pointerCurrentRaycast = new RaycastResult { gameObject = target };
-            if (target != null) e.position = target.transform.position;
-            return e;
+            var eventData = new PointerEventData(EventSystem.current);
+            eventData.pointerCurrentRaycast = new RaycastResult { gameObject = target };
+            if (target != null)
+            {
+                eventData.position = target.transform.position;
+            }
+            return eventData;
         }
 
         /// <summary>Sends the event to the first object from target upwards that handles it.</summary>
         static GameObject Execute<T>(GameObject target, Action<T> call) where T : class
         {
-            for (var t = target == null ? null : target.transform; t != null; t = t.parentField)
+            for (var current = target == null ? null : target.transform; current != null; current = current.parentField)
             {
-                var handlers = t.go.components.OfType<T>().Where(h => !(h is Behaviour) || ((Behaviour)(object)h).live).ToArray();
-                if (handlers.Length == 0) continue;
-                foreach (var h in handlers)
+                var handlers = current.go.components.OfType<T>().Where(handler => !(handler is Behaviour) || ((Behaviour)(object)handler).live).ToArray();
+                if (handlers.Length == 0)
                 {
-                    try { call(h); } catch (Exception e) { Report(e); }
+                    continue;
                 }
-                return t.go;
+                foreach (var handler in handlers)
+                {
+                    try
+                    {
+                        call(handler);
+                    }
+                    catch (Exception exception)
+                    {
+                        Report(exception);
+                    }
+                }
+                return current.go;
             }
             return null;
         }
@@ -560,9 +773,12 @@ namespace UnityEngine
         {
             held = target;
             Input.Press();
-            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(target);
-            var e = Pointer(target);
-            Execute<IPointerDownHandler>(target, h => h.OnPointerDown(e));
+            if (EventSystem.current != null)
+            {
+                EventSystem.current.SetSelectedGameObject(target);
+            }
+            var eventData = Pointer(target);
+            Execute<IPointerDownHandler>(target, handler => handler.OnPointerDown(eventData));
         }
 
         static void PointerUp()
@@ -570,29 +786,41 @@ namespace UnityEngine
             var target = held;
             held = null;
             Input.Release();
-            if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(null);
-            if (target == null) return;
-            var e = Pointer(target);
-            Execute<IPointerUpHandler>(target, h => h.OnPointerUp(e));
-            if (target.activeInHierarchy) Execute<IPointerClickHandler>(target, h => h.OnPointerClick(e));
-            Execute<IPointerExitHandler>(target, h => h.OnPointerExit(e));
+            if (EventSystem.current != null)
+            {
+                EventSystem.current.SetSelectedGameObject(null);
+            }
+            if (target == null)
+            {
+                return;
+            }
+            var eventData = Pointer(target);
+            Execute<IPointerUpHandler>(target, handler => handler.OnPointerUp(eventData));
+            if (target.activeInHierarchy)
+            {
+                Execute<IPointerClickHandler>(target, handler => handler.OnPointerClick(eventData));
+            }
+            Execute<IPointerExitHandler>(target, handler => handler.OnPointerExit(eventData));
         }
 
         public static void Drag(GameObject from, GameObject to)
         {
             held = from;
             Input.Press();
-            var e = Pointer(from);
-            Execute<IPointerDownHandler>(from, h => h.OnPointerDown(e));
-            Execute<IBeginDragHandler>(from, h => h.OnBeginDrag(e));
+            var eventData = Pointer(from);
+            Execute<IPointerDownHandler>(from, handler => handler.OnPointerDown(eventData));
+            Execute<IBeginDragHandler>(from, handler => handler.OnBeginDrag(eventData));
             var drop = Pointer(to);
-            Execute<IDragHandler>(from, h => h.OnDrag(drop));
+            Execute<IDragHandler>(from, handler => handler.OnDrag(drop));
             Step();
-            if (to != null) Execute<IDropHandler>(to, h => h.OnDrop(drop));
+            if (to != null)
+            {
+                Execute<IDropHandler>(to, handler => handler.OnDrop(drop));
+            }
             held = null;
             Input.Release();
-            Execute<IPointerUpHandler>(from, h => h.OnPointerUp(drop));
-            Execute<IEndDragHandler>(from, h => h.OnEndDrag(drop));
+            Execute<IPointerUpHandler>(from, handler => handler.OnPointerUp(drop));
+            Execute<IEndDragHandler>(from, handler => handler.OnEndDrag(drop));
             Step();
         }
 
@@ -605,23 +833,34 @@ namespace UnityEngine
         /// <summary>The active objects under root, one a line, with their texts, images and buttons.</summary>
         public static string Describe(GameObject root)
         {
-            var sb = new StringBuilder();
+            var builder = new StringBuilder();
             foreach (var go in Subtree(root))
             {
-                if (!go.activeInHierarchy) continue;
-                sb.Append(PathOf(go));
-                foreach (var c in go.components)
+                if (!go.activeInHierarchy)
                 {
-                    var text = c as Text;
-                    var image = c as Image;
-                    if (text != null) sb.Append(" text=\"").Append(text.text).Append('"');
-                    if (image != null)
-                        sb.Append(" image=").Append(image.sprite == null ? "none" : image.sprite.name).Append(image.enabled ? "" : "(off)");
-                    if (c is Button) sb.Append(" [button]");
+                    continue;
                 }
-                sb.Append('\n');
+                builder.Append(PathOf(go));
+                foreach (var component in go.components)
+                {
+                    var text = component as Text;
+                    var image = component as Image;
+                    if (text != null)
+                    {
+                        builder.Append(" text=\"").Append(text.text).Append('"');
+                    }
+                    if (image != null)
+                    {
+                        builder.Append(" image=").Append(image.sprite == null ? "none" : image.sprite.name).Append(image.enabled ? "" : "(off)");
+                    }
+                    if (component is Button)
+                    {
+                        builder.Append(" [button]");
+                    }
+                }
+                builder.Append('\n');
             }
-            return sb.ToString();
+            return builder.ToString();
         }
     }
 
@@ -630,14 +869,14 @@ namespace UnityEngine
     {
         public static string Get(string name, string fallback)
         {
-            var v = Environment.GetEnvironmentVariable(name);
-            return string.IsNullOrEmpty(v) ? fallback : v;
+            var value = Environment.GetEnvironmentVariable(name);
+            return string.IsNullOrEmpty(value) ? fallback : value;
         }
 
         public static int Int(string name, int fallback)
         {
-            int v;
-            return int.TryParse(Get(name, ""), out v) ? v : fallback;
+            int value;
+            return int.TryParse(Get(name, ""), out value) ? value : fallback;
         }
     }
 }

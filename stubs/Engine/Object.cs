@@ -25,12 +25,15 @@ namespace UnityEngine
 
         public int GetInstanceID() { return instanceId; }
 
-        static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
+        static bool IsNull(Object obj) { return ReferenceEquals(obj, null) || obj.destroyed; }
 
         public static bool operator ==(Object a, Object b)
         {
-            bool an = IsNull(a), bn = IsNull(b);
-            if (an || bn) return an && bn;
+            bool aIsNull = IsNull(a), bIsNull = IsNull(b);
+            if (aIsNull || bIsNull)
+            {
+                return aIsNull && bIsNull;
+            }
             return ReferenceEquals(a, b);
         }
 
@@ -44,14 +47,20 @@ namespace UnityEngine
 
         public static void Destroy(Object obj, float t)
         {
-            if (IsNull(obj)) return;
+            if (IsNull(obj))
+            {
+                return;
+            }
             EngineHost.ScheduleDestroy(obj, t);
         }
 
         public static void DontDestroyOnLoad(Object obj)
         {
             var go = obj as GameObject ?? (obj as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
+            if (go != null)
+            {
+                go.transform.root.gameObject.dontDestroyOnLoad = true;
+            }
         }
 
         public static T Instantiate<T>(T original) where T : Object
@@ -83,9 +92,9 @@ namespace UnityEngine
         {
             isPrefab = prefab;
             this.name = name;
-            var rt = new RectTransform();
-            rt.go = this;
-            components.Add(rt);
+            var rectTransform = new RectTransform();
+            rectTransform.go = this;
+            components.Add(rectTransform);
             EngineHost.Register(this);
         }
 
@@ -99,10 +108,16 @@ namespace UnityEngine
         {
             get
             {
-                for (var t = transform; t != null; t = t.parentField)
+                for (var current = transform; current != null; current = current.parentField)
                 {
-                    if (!t.go.activeField || t.go.destroyed) return false;
-                    if (t.parentField == null && t.go.isPrefab) return false;
+                    if (!current.go.activeField || current.go.destroyed)
+                    {
+                        return false;
+                    }
+                    if (current.parentField == null && current.go.isPrefab)
+                    {
+                        return false;
+                    }
                 }
                 return true;
             }
@@ -110,7 +125,10 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (activeField == value) return;
+            if (activeField == value)
+            {
+                return;
+            }
             activeField = value;
             EngineHost.RefreshTree(this);
         }
@@ -119,31 +137,39 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            var c = EngineHost.CreateComponent(this, type);
-            EngineHost.Refresh(c);
-            return c;
+            var component = EngineHost.CreateComponent(this, type);
+            EngineHost.Refresh(component);
+            return component;
         }
 
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         public Component GetComponent(Type type)
         {
-            foreach (var c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) return c;
+            foreach (var component in components)
+            {
+                if (!component.destroyed && type.IsInstanceOfType(component))
+                {
+                    return component;
+                }
+            }
             return null;
         }
 
         public T[] GetComponents<T>()
         {
-            return components.Where(c => !c.destroyed && c is T).Cast<T>().ToArray();
+            return components.Where(component => !component.destroyed && component is T).Cast<T>().ToArray();
         }
 
         public T GetComponentInParent<T>()
         {
-            for (var t = transform; t != null; t = t.parentField)
+            for (var current = transform; current != null; current = current.parentField)
             {
-                var c = t.go.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
+                var component = current.go.GetComponent(typeof(T));
+                if (component != null)
+                {
+                    return (T)(object)component;
+                }
             }
             return default(T);
         }
@@ -158,15 +184,24 @@ namespace UnityEngine
         {
             var list = new List<T>();
             foreach (var go in EngineHost.Subtree(this))
+            {
                 if (includeInactive || go.activeInHierarchy)
+                {
                     list.AddRange(go.GetComponents<T>());
+                }
+            }
             return list.ToArray();
         }
 
         public static GameObject Find(string name)
         {
             foreach (var go in EngineHost.SceneObjects())
-                if (go.name == name && go.activeInHierarchy) return go;
+            {
+                if (go.name == name && go.activeInHierarchy)
+                {
+                    return go;
+                }
+            }
             return null;
         }
     }
@@ -180,7 +215,17 @@ namespace UnityEngine
         public Transform transform { get { return go.transform; } }
 
         internal override string GetObjectName() { return go != null ? go.name : base.GetObjectName(); }
-        internal override void SetObjectName(string value) { if (go != null) go.name = value; else base.SetObjectName(value); }
+        internal override void SetObjectName(string value)
+        {
+            if (go != null)
+            {
+                go.name = value;
+            }
+            else
+            {
+                base.SetObjectName(value);
+            }
+        }
 
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
@@ -198,7 +243,10 @@ namespace UnityEngine
             get { return enabledField; }
             set
             {
-                if (enabledField == value) return;
+                if (enabledField == value)
+                {
+                    return;
+                }
                 enabledField = value;
                 EngineHost.Refresh(this);
             }
@@ -214,25 +262,31 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            var co = new Coroutine(this, routine);
-            coroutines.Add(co);
-            EngineHost.Advance(co);
-            return co;
+            var coroutine = new Coroutine(this, routine);
+            coroutines.Add(coroutine);
+            EngineHost.Advance(coroutine);
+            return coroutine;
         }
 
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            var m = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-            if (m == null) throw new MissingMethodException(GetType().Name, methodName);
-            var routine = (IEnumerator)m.Invoke(this, value == null ? new object[0] : new[] { value });
+            var method = EngineHost.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+            if (method == null)
+            {
+                throw new MissingMethodException(GetType().Name, methodName);
+            }
+            var routine = (IEnumerator)method.Invoke(this, value == null ? new object[0] : new[] { value });
             return StartCoroutine(routine);
         }
 
         public void StopAllCoroutines()
         {
-            foreach (var co in coroutines) co.done = true;
+            foreach (var coroutine in coroutines)
+            {
+                coroutine.done = true;
+            }
             coroutines.Clear();
         }
     }

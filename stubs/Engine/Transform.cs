@@ -9,9 +9,9 @@ namespace UnityEngine
     {
         internal Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
-        Vector3 localPos;
-        Quaternion localRot = Quaternion.identity;
-        Vector3 localScl = Vector3.one;
+        Vector3 localPositionField;
+        Quaternion localRotationField = Quaternion.identity;
+        Vector3 localScaleField = Vector3.one;
 
         public Transform parent
         {
@@ -23,49 +23,67 @@ namespace UnityEngine
         {
             get
             {
-                var t = this;
-                while (t.parentField != null) t = t.parentField;
-                return t;
+                var current = this;
+                while (current.parentField != null)
+                {
+                    current = current.parentField;
+                }
+                return current;
             }
         }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
+        public void SetParent(Transform parent) { SetParent(parent, true); }
 
-        public void SetParent(Transform p, bool worldPositionStays)
+        public void SetParent(Transform parent, bool worldPositionStays)
         {
-            Vector3 pos = position, scale = lossyScale;
-            Quaternion rot = rotation;
-            if (parentField != null) parentField.children.Remove(this);
-            parentField = p;
-            if (p != null)
+            Vector3 worldPosition = position, scale = lossyScale;
+            Quaternion worldRotation = rotation;
+            if (parentField != null)
             {
-                p.children.Add(this);
-                if (go.isPrefab && !p.go.isPrefab) go.isPrefab = false;
+                parentField.children.Remove(this);
+            }
+            parentField = parent;
+            if (parent != null)
+            {
+                parent.children.Add(this);
+                if (go.isPrefab && !parent.go.isPrefab)
+                {
+                    go.isPrefab = false;
+                }
             }
             if (worldPositionStays)
             {
-                position = pos;
-                rotation = rot;
-                var ps = p != null ? p.lossyScale : Vector3.one;
-                localScl = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                position = worldPosition;
+                rotation = worldRotation;
+                var parentScale = parent != null ? parent.lossyScale : Vector3.one;
+                localScaleField = new Vector3(Divide(scale.x, parentScale.x), Divide(scale.y, parentScale.y), Divide(scale.z, parentScale.z));
             }
             EngineHost.RefreshTree(go);
         }
 
-        static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
+        static float Divide(float a, float b) { return b == 0 ? 0 : a / b; }
 
         public Transform Find(string path)
         {
-            var t = this;
+            var current = this;
             foreach (var part in path.Split('/'))
             {
                 Transform next = null;
-                foreach (var c in t.children)
-                    if (c.go.name == part && !c.go.destroyed) { next = c; break; }
-                if (next == null) return null;
-                t = next;
+                foreach (var child in current.children)
+                {
+                    if (child.go.name == part && !child.go.destroyed)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
             }
-            return t;
+            return current;
         }
 
         public int childCount { get { return children.Count; } }
@@ -74,11 +92,20 @@ namespace UnityEngine
 
         public void SetSiblingIndex(int index)
         {
-            if (parentField == null) return;
+            if (parentField == null)
+            {
+                return;
+            }
             var list = parentField.children;
             list.Remove(this);
-            if (index < 0) index = 0;
-            if (index > list.Count) index = list.Count;
+            if (index < 0)
+            {
+                index = 0;
+            }
+            if (index > list.Count)
+            {
+                index = list.Count;
+            }
             list.Insert(index, this);
         }
 
@@ -86,38 +113,38 @@ namespace UnityEngine
 
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
-        public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-        public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
-        public Vector3 localScale { get { return localScl; } set { localScl = value; } }
+        public Vector3 localPosition { get { return localPositionField; } set { localPositionField = value; } }
+        public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
+        public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
 
         public Vector3 lossyScale
         {
-            get { return parentField == null ? localScl : Vector3.Scale(parentField.lossyScale, localScl); }
+            get { return parentField == null ? localScaleField : Vector3.Scale(parentField.lossyScale, localScaleField); }
         }
 
         public Quaternion rotation
         {
-            get { return parentField == null ? localRot : parentField.rotation * localRot; }
-            set { localRot = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
+            get { return parentField == null ? localRotationField : parentField.rotation * localRotationField; }
+            set { localRotationField = parentField == null ? value : Quaternion.Inverse(parentField.rotation) * value; }
         }
 
         public Vector3 position
         {
-            get { return parentField == null ? localPos : parentField.TransformPoint(localPos); }
-            set { localPos = parentField == null ? value : parentField.InverseTransformPoint(value); }
+            get { return parentField == null ? localPositionField : parentField.TransformPoint(localPositionField); }
+            set { localPositionField = parentField == null ? value : parentField.InverseTransformPoint(value); }
         }
 
-        public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotationField.eulerAngles; } set { localRotationField = Quaternion.Euler(value); } }
 
         public Vector3 up { get { return rotation * Vector3.up; } }
 
-        public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
+        public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
-        public Vector3 InverseTransformPoint(Vector3 p)
+        public Vector3 InverseTransformPoint(Vector3 point)
         {
-            var v = Quaternion.Inverse(rotation) * (p - position);
-            var s = lossyScale;
-            return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
+            var offset = Quaternion.Inverse(rotation) * (point - position);
+            var scale = lossyScale;
+            return new Vector3(Divide(offset.x, scale.x), Divide(offset.y, scale.y), Divide(offset.z, scale.z));
         }
     }
 
