@@ -16,11 +16,16 @@ namespace UnityEngine
             get
             {
                 foreach (var go in EngineHost.SceneObjects())
+                {
                     if (go.tag == "MainCamera" && go.activeInHierarchy)
                     {
-                        var cam = go.GetComponent<Camera>();
-                        if (cam != null && cam.enabled) return cam;
+                        var camera = go.GetComponent<Camera>();
+                        if (camera != null && camera.enabled)
+                        {
+                            return camera;
+                        }
                     }
+                }
                 return null;
             }
         }
@@ -73,7 +78,6 @@ namespace UnityEngine
 
     public sealed class TrailRenderer : Renderer
     {
-        public float time = 1f;
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -113,15 +117,15 @@ namespace UnityEngine
     /// <summary>A Java object on the device; Call answers what the device stand-in says.</summary>
     public class AndroidJavaObject
     {
-        public static Func<string, object[], object> Device = (method, args) => null;
+        public static Func<string, object[], object> Device = (method, arguments) => null;
 
         readonly string className;
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className, params object[] arguments) { this.className = className; }
 
-        public ReturnType Call<ReturnType>(string methodName, params object[] args)
+        public ReturnType Call<ReturnType>(string methodName, params object[] arguments)
         {
-            var answer = Device(className + "." + methodName, args);
+            var answer = Device(className + "." + methodName, arguments);
             return answer is ReturnType ? (ReturnType)answer : default(ReturnType);
         }
     }
@@ -148,15 +152,14 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public Vector2 offset;
-        public bool isTrigger;
 
         internal Vector2 Center
         {
             get
             {
-                var s = transform.lossyScale;
-                var p = transform.position;
-                return new Vector2(p.x + offset.x * s.x, p.y + offset.y * s.y);
+                var scale = transform.lossyScale;
+                var position = transform.position;
+                return new Vector2(position.x + offset.x * scale.x, position.y + offset.y * scale.y);
             }
         }
 
@@ -172,8 +175,8 @@ namespace UnityEngine
         {
             get
             {
-                var s = transform.lossyScale;
-                return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
+                var scale = transform.lossyScale;
+                return new Vector2(Math.Abs(size.x * scale.x) / 2, Math.Abs(size.y * scale.y) / 2);
             }
         }
     }
@@ -184,10 +187,21 @@ namespace UnityEngine
 
         internal float WorldRadius
         {
-            get { var s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
+            get
+            {
+                var scale = transform.lossyScale;
+                return radius * Math.Max(Math.Abs(scale.x), Math.Abs(scale.y));
+            }
         }
 
-        internal override Vector2 Extents { get { float r = WorldRadius; return new Vector2(r, r); } }
+        internal override Vector2 Extents
+        {
+            get
+            {
+                float worldRadius = WorldRadius;
+                return new Vector2(worldRadius, worldRadius);
+            }
+        }
     }
 
     public struct RaycastHit2D
@@ -202,55 +216,70 @@ namespace UnityEngine
         {
             foreach (var go in EngineHost.SceneObjects())
             {
-                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
-                foreach (var c in go.components.OfType<Collider2D>())
-                    if (c.enabled && !c.destroyed) yield return c;
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0)
+                {
+                    continue;
+                }
+                foreach (var collider in go.components.OfType<Collider2D>())
+                {
+                    if (collider.enabled && !collider.destroyed)
+                    {
+                        yield return collider;
+                    }
+                }
             }
         }
 
-        static bool OverlapsBox(Collider2D c, Vector2 center, Vector2 half)
+        static bool OverlapsBox(Collider2D collider, Vector2 center, Vector2 half)
         {
-            var cc = c.Center;
-            var circle = c as CircleCollider2D;
+            var colliderCenter = collider.Center;
+            var circle = collider as CircleCollider2D;
             if (circle != null)
             {
-                float dx = Math.Max(Math.Abs(cc.x - center.x) - half.x, 0);
-                float dy = Math.Max(Math.Abs(cc.y - center.y) - half.y, 0);
+                float dx = Math.Max(Math.Abs(colliderCenter.x - center.x) - half.x, 0);
+                float dy = Math.Max(Math.Abs(colliderCenter.y - center.y) - half.y, 0);
                 return dx * dx + dy * dy <= circle.WorldRadius * circle.WorldRadius;
             }
-            var e = c.Extents;
-            return Math.Abs(cc.x - center.x) <= e.x + half.x && Math.Abs(cc.y - center.y) <= e.y + half.y;
+            var extents = collider.Extents;
+            return Math.Abs(colliderCenter.x - center.x) <= extents.x + half.x && Math.Abs(colliderCenter.y - center.y) <= extents.y + half.y;
         }
 
-        static bool OverlapsCircle(Collider2D c, Vector2 center, float radius)
+        static bool OverlapsCircle(Collider2D collider, Vector2 center, float radius)
         {
-            var cc = c.Center;
-            var circle = c as CircleCollider2D;
+            var colliderCenter = collider.Center;
+            var circle = collider as CircleCollider2D;
             if (circle != null)
-                return (cc - center).magnitude <= circle.WorldRadius + radius;
-            var e = c.Extents;
-            float dx = Math.Max(Math.Abs(center.x - cc.x) - e.x, 0);
-            float dy = Math.Max(Math.Abs(center.y - cc.y) - e.y, 0);
+            {
+                return (colliderCenter - center).magnitude <= circle.WorldRadius + radius;
+            }
+            var extents = collider.Extents;
+            float dx = Math.Max(Math.Abs(center.x - colliderCenter.x) - extents.x, 0);
+            float dy = Math.Max(Math.Abs(center.y - colliderCenter.y) - extents.y, 0);
             return dx * dx + dy * dy <= radius * radius;
         }
 
         /// <summary>Sweeps a box from origin along direction for distance (0: an overlap test).</summary>
         public static int BoxCastNonAlloc(Vector2 origin, Vector2 size, float angle, Vector2 direction, RaycastHit2D[] results, float distance, int layerMask)
         {
-            var dir = direction.normalized;
-            var center = origin + dir * (distance / 2);
-            var half = new Vector2(size.x / 2 + Math.Abs(dir.x) * distance / 2, size.y / 2 + Math.Abs(dir.y) * distance / 2);
-            return Fill(Colliders(layerMask).Where(c => OverlapsBox(c, center, half)), origin, results);
+            var unitDirection = direction.normalized;
+            var center = origin + unitDirection * (distance / 2);
+            var half = new Vector2(size.x / 2 + Math.Abs(unitDirection.x) * distance / 2, size.y / 2 + Math.Abs(unitDirection.y) * distance / 2);
+            return Fill(Colliders(layerMask).Where(collider => OverlapsBox(collider, center, half)), origin, results);
         }
 
         public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results, float distance, int layerMask)
         {
-            var dir = direction.normalized;
+            var unitDirection = direction.normalized;
             int steps = Math.Max(1, (int)Math.Ceiling(distance / Math.Max(radius, 0.01f)));
-            var hits = Colliders(layerMask).Where(c =>
+            var hits = Colliders(layerMask).Where(collider =>
             {
                 for (int i = 0; i <= steps; i++)
-                    if (OverlapsCircle(c, origin + dir * (distance * i / steps), radius)) return true;
+                {
+                    if (OverlapsCircle(collider, origin + unitDirection * (distance * i / steps), radius))
+                    {
+                        return true;
+                    }
+                }
                 return false;
             });
             return Fill(hits, origin, results);
@@ -258,45 +287,62 @@ namespace UnityEngine
 
         static int Fill(IEnumerable<Collider2D> hits, Vector2 origin, RaycastHit2D[] results)
         {
-            int n = 0;
-            foreach (var c in hits.OrderBy(c => (c.Center - origin).magnitude))
+            int count = 0;
+            foreach (var collider in hits.OrderBy(hit => (hit.Center - origin).magnitude))
             {
-                if (n >= results.Length) break;
-                results[n++] = new RaycastHit2D { collider = c };
+                if (count >= results.Length)
+                {
+                    break;
+                }
+                results[count++] = new RaycastHit2D { collider = collider };
             }
-            return n;
+            return count;
         }
 
         /// <summary>The nearest collider that the segment from origin meets.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
-            var dir = direction.normalized;
+            var unitDirection = direction.normalized;
             var best = new RaycastHit2D();
-            float bestT = float.PositiveInfinity;
-            foreach (var c in Colliders(layerMask))
+            float bestDistance = float.PositiveInfinity;
+            foreach (var collider in Colliders(layerMask))
             {
-                var center = c.Center;
-                var e = c.Extents;
-                float tMin = 0, tMax = distance;
-                if (!Slab(origin.x, dir.x, center.x - e.x, center.x + e.x, ref tMin, ref tMax)) continue;
-                if (!Slab(origin.y, dir.y, center.y - e.y, center.y + e.y, ref tMin, ref tMax)) continue;
-                if (tMin < bestT)
+                var center = collider.Center;
+                var extents = collider.Extents;
+                float entryDistance = 0, exitDistance = distance;
+                if (!Slab(origin.x, unitDirection.x, center.x - extents.x, center.x + extents.x, ref entryDistance, ref exitDistance))
                 {
-                    bestT = tMin;
-                    best = new RaycastHit2D { collider = c };
+                    continue;
+                }
+                if (!Slab(origin.y, unitDirection.y, center.y - extents.y, center.y + extents.y, ref entryDistance, ref exitDistance))
+                {
+                    continue;
+                }
+                if (entryDistance < bestDistance)
+                {
+                    bestDistance = entryDistance;
+                    best = new RaycastHit2D { collider = collider };
                 }
             }
             return best;
         }
 
-        static bool Slab(float o, float d, float min, float max, ref float tMin, ref float tMax)
+        static bool Slab(float origin, float direction, float min, float max, ref float entryDistance, ref float exitDistance)
         {
-            if (Math.Abs(d) < 1e-8f) return o >= min && o <= max;
-            float t1 = (min - o) / d, t2 = (max - o) / d;
-            if (t1 > t2) { var t = t1; t1 = t2; t2 = t; }
-            tMin = Math.Max(tMin, t1);
-            tMax = Math.Min(tMax, t2);
-            return tMin <= tMax;
+            if (Math.Abs(direction) < 1e-8f)
+            {
+                return origin >= min && origin <= max;
+            }
+            float near = (min - origin) / direction, far = (max - origin) / direction;
+            if (near > far)
+            {
+                var swap = near;
+                near = far;
+                far = swap;
+            }
+            entryDistance = Math.Max(entryDistance, near);
+            exitDistance = Math.Min(exitDistance, far);
+            return entryDistance <= exitDistance;
         }
     }
 }

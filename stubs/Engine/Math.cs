@@ -9,20 +9,31 @@ namespace UnityEngine
     {
         public float x, y;
 
-        public Vector2(float x, float y) { this.x = x; this.y = y; }
+        public Vector2(float x, float y)
+        {
+            this.x = x;
+            this.y = y;
+        }
 
         public static Vector2 zero { get { return new Vector2(0, 0); } }
         public static Vector2 one { get { return new Vector2(1, 1); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
-        public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+        public Vector2 normalized
+        {
+            get
+            {
+                float length = magnitude;
+                return length > 1e-5f ? this / length : zero;
+            }
+        }
 
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
         public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
         public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
-        public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-        public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
+        public static implicit operator Vector2(Vector3 vector) { return new Vector2(vector.x, vector.y); }
+        public static implicit operator Vector3(Vector2 vector) { return new Vector3(vector.x, vector.y, 0); }
     }
 
     [Serializable]
@@ -30,7 +41,12 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
+        public Vector3(float x, float y, float z)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+        }
 
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
@@ -39,7 +55,14 @@ namespace UnityEngine
         public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-        public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
+        public Vector3 normalized
+        {
+            get
+            {
+                float length = magnitude;
+                return length > 1e-5f ? this / length : zero;
+            }
+        }
 
         public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
@@ -55,47 +78,58 @@ namespace UnityEngine
     {
         public float x, y, z, w;
 
-        public Quaternion(float x, float y, float z, float w) { this.x = x; this.y = y; this.z = z; this.w = w; }
+        public Quaternion(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
 
         public static Quaternion identity { get { return new Quaternion(0, 0, 0, 1); } }
 
-        public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
+        public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
 
         /// <summary>Unity's order: z, then x, then y.</summary>
-        public static Quaternion Euler(float ex, float ey, float ez)
+        public static Quaternion Euler(float x, float y, float z)
         {
-            return AngleAxis(ey, Vector3.up) * AngleAxis(ex, Vector3.right) * AngleAxis(ez, Vector3.forward);
+            return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
         {
-            var n = axis.normalized;
+            var unitAxis = axis.normalized;
             double half = angle * Math.PI / 360.0;
-            float s = (float)Math.Sin(half);
-            return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(half));
+            float sine = (float)Math.Sin(half);
+            return new Quaternion(unitAxis.x * sine, unitAxis.y * sine, unitAxis.z * sine, (float)Math.Cos(half));
         }
 
-        public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
+        public static Quaternion Inverse(Quaternion rotation) { return new Quaternion(-rotation.x, -rotation.y, -rotation.z, rotation.w); }
 
         public Vector3 eulerAngles
         {
             get
             {
-                double sinX = 2 * (w * x - y * z);
-                double ex = Math.Abs(sinX) >= 1 ? Math.Sign(sinX) * Math.PI / 2 : Math.Asin(sinX);
-                double ey = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
-                double ez = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
-                return new Vector3(Deg(ex), Deg(ey), Deg(ez));
+                double sineX = 2 * (w * x - y * z);
+                double angleX = Math.Abs(sineX) >= 1 ? Math.Sign(sineX) * Math.PI / 2 : Math.Asin(sineX);
+                double angleY = Math.Atan2(2 * (w * y + x * z), 1 - 2 * (x * x + y * y));
+                double angleZ = Math.Atan2(2 * (w * z + x * y), 1 - 2 * (x * x + z * z));
+                return new Vector3(ToDegrees(angleX), ToDegrees(angleY), ToDegrees(angleZ));
             }
-            set { this = Euler(value); }
         }
 
-        static float Deg(double r)
+        static float ToDegrees(double radians)
         {
-            double d = r * 180.0 / Math.PI;
-            if (d < 0) d += 360;
-            if (d >= 359.9995) d = 0;
-            return (float)d;
+            double degrees = radians * 180.0 / Math.PI;
+            if (degrees < 0)
+            {
+                degrees += 360;
+            }
+            if (degrees >= 359.9995)
+            {
+                degrees = 0;
+            }
+            return (float)degrees;
         }
 
         public static Quaternion operator *(Quaternion a, Quaternion b)
@@ -107,10 +141,10 @@ namespace UnityEngine
                 a.w * b.w - a.x * b.x - a.y * b.y - a.z * b.z);
         }
 
-        public static Vector3 operator *(Quaternion q, Vector3 v)
+        public static Vector3 operator *(Quaternion rotation, Vector3 point)
         {
-            var p = q * new Quaternion(v.x, v.y, v.z, 0) * Inverse(q);
-            return new Vector3(p.x, p.y, p.z);
+            var rotated = rotation * new Quaternion(point.x, point.y, point.z, 0) * Inverse(rotation);
+            return new Vector3(rotated.x, rotated.y, rotated.z);
         }
     }
 
@@ -119,7 +153,13 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+        public Color(float r, float g, float b, float a)
+        {
+            this.r = r;
+            this.g = g;
+            this.b = b;
+            this.a = a;
+        }
         public Color(float r, float g, float b) : this(r, g, b, 1) { }
 
         public static Color white { get { return new Color(1, 1, 1, 1); } }
@@ -139,36 +179,36 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public static float Abs(float f) { return Math.Abs(f); }
-        public static float Clamp(float v, float min, float max) { return v < min ? min : v > max ? max : v; }
-        public static float Clamp01(float v) { return Clamp(v, 0, 1); }
-        public static float Floor(float f) { return (float)Math.Floor(f); }
-        public static int RoundToInt(float f) { return (int)Math.Round(f); }
-        public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
+        public static float Abs(float value) { return Math.Abs(value); }
+        public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
+        public static float Clamp01(float value) { return Clamp(value, 0, 1); }
+        public static float Floor(float value) { return (float)Math.Floor(value); }
+        public static int RoundToInt(float value) { return (int)Math.Round(value); }
+        public static float Lerp(float a, float b, float fraction) { return a + (b - a) * Clamp01(fraction); }
+        public static float Sqrt(float value) { return (float)Math.Sqrt(value); }
         public static float Min(float a, float b) { return a < b ? a : b; }
         public static int Min(int a, int b) { return a < b ? a : b; }
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
 
-        public static float SmoothStep(float from, float to, float t)
+        public static float SmoothStep(float from, float to, float fraction)
         {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
+            fraction = Clamp01(fraction);
+            fraction = -2f * fraction * fraction * fraction + 3f * fraction * fraction;
+            return to * fraction + from * (1f - fraction);
         }
     }
 
     public static class Random
     {
-        static System.Random rng = new System.Random(Settings.Int("GAME_SEED", 1));
+        static System.Random generator = new System.Random(Settings.Int("GAME_SEED", 1));
 
-        public static void InitState(int seed) { rng = new System.Random(seed); }
+        public static void InitState(int seed) { generator = new System.Random(seed); }
 
         /// <summary>An int in [min, max); max itself when max &lt;= min.</summary>
-        public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
+        public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
 
         /// <summary>A float in [min, max].</summary>
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
+        public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
     }
 }

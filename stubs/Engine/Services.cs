@@ -39,7 +39,11 @@ namespace UnityEngine
         static readonly Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
 
         internal static void Press() { held = true; }
-        internal static void Release() { held = false; upFrame = Time.frameCount + 1; }
+        internal static void Release()
+        {
+            held = false;
+            upFrame = Time.frameCount + 1;
+        }
         internal static void KeyDown(KeyCode key) { keyFrames[key] = Time.frameCount + 1; }
 
         internal static void Reset()
@@ -83,9 +87,9 @@ namespace UnityEngine
         {
             get
             {
-                var dir = Path.GetFullPath(Settings.Get("GAME_DATA_DIR", "data"));
-                Directory.CreateDirectory(dir);
-                return dir;
+                var directory = Path.GetFullPath(Settings.Get("GAME_DATA_DIR", "data"));
+                Directory.CreateDirectory(directory);
+                return directory;
             }
         }
 
@@ -98,8 +102,8 @@ namespace UnityEngine
         {
             get
             {
-                SystemLanguage lang;
-                return Enum.TryParse(Settings.Get("GAME_LANGUAGE", "English"), true, out lang) ? lang : SystemLanguage.English;
+                SystemLanguage language;
+                return Enum.TryParse(Settings.Get("GAME_LANGUAGE", "English"), true, out language) ? language : SystemLanguage.English;
             }
         }
 
@@ -109,7 +113,6 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, int> ints;
-        static Dictionary<string, double> floats;
         static Dictionary<string, string> strings;
         static string loadedFrom;
 
@@ -117,38 +120,55 @@ namespace UnityEngine
 
         internal static void Reload() { loadedFrom = null; }
 
-        static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
+        static string Escape(string text) { return text.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n"); }
 
-        static string Unescape(string s)
+        static string Unescape(string text)
         {
-            var sb = new System.Text.StringBuilder();
-            for (int i = 0; i < s.Length; i++)
+            var builder = new System.Text.StringBuilder();
+            for (int i = 0; i < text.Length; i++)
             {
-                if (s[i] != '\\' || i + 1 == s.Length) { sb.Append(s[i]); continue; }
-                char c = s[++i];
-                sb.Append(c == 't' ? '\t' : c == 'n' ? '\n' : c);
+                if (text[i] != '\\' || i + 1 == text.Length)
+                {
+                    builder.Append(text[i]);
+                    continue;
+                }
+                char escaped = text[++i];
+                builder.Append(escaped == 't' ? '\t' : escaped == 'n' ? '\n' : escaped);
             }
-            return sb.ToString();
+            return builder.ToString();
         }
 
         /// <summary>One line an entry: type, key and value separated by tabs.</summary>
         static void Load()
         {
             var path = FilePath;
-            if (loadedFrom == path) return;
+            if (loadedFrom == path)
+            {
+                return;
+            }
             loadedFrom = path;
             ints = new Dictionary<string, int>();
-            floats = new Dictionary<string, double>();
             strings = new Dictionary<string, string>();
-            if (!File.Exists(path)) return;
+            if (!File.Exists(path))
+            {
+                return;
+            }
             foreach (var line in File.ReadAllLines(path))
             {
                 var parts = line.Split('\t');
-                if (parts.Length != 3) continue;
+                if (parts.Length != 3)
+                {
+                    continue;
+                }
                 string key = Unescape(parts[1]), value = Unescape(parts[2]);
-                if (parts[0] == "i") ints[key] = int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-                else if (parts[0] == "f") floats[key] = double.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
-                else strings[key] = value;
+                if (parts[0] == "i")
+                {
+                    ints[key] = int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                else
+                {
+                    strings[key] = value;
+                }
             }
         }
 
@@ -156,36 +176,70 @@ namespace UnityEngine
         {
             Load();
             var lines = new List<string>();
-            var inv = System.Globalization.CultureInfo.InvariantCulture;
-            foreach (var p in ints) lines.Add("i\t" + Escape(p.Key) + "\t" + p.Value.ToString(inv));
-            foreach (var p in floats) lines.Add("f\t" + Escape(p.Key) + "\t" + p.Value.ToString("R", inv));
-            foreach (var p in strings) lines.Add("s\t" + Escape(p.Key) + "\t" + Escape(p.Value ?? ""));
+            var invariant = System.Globalization.CultureInfo.InvariantCulture;
+            foreach (var entry in ints)
+            {
+                lines.Add("i\t" + Escape(entry.Key) + "\t" + entry.Value.ToString(invariant));
+            }
+            foreach (var entry in strings)
+            {
+                lines.Add("s\t" + Escape(entry.Key) + "\t" + Escape(entry.Value ?? ""));
+            }
             File.WriteAllLines(FilePath, lines.ToArray());
         }
 
         static void Remove(string key)
         {
             ints.Remove(key);
-            floats.Remove(key);
             strings.Remove(key);
         }
 
         public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { Load(); int v; return ints.TryGetValue(key, out v) ? v : defaultValue; }
+        public static int GetInt(string key, int defaultValue)
+        {
+            Load();
+            int value;
+            return ints.TryGetValue(key, out value) ? value : defaultValue;
+        }
         public static string GetString(string key) { return GetString(key, ""); }
-        public static string GetString(string key, string defaultValue) { Load(); string v; return strings.TryGetValue(key, out v) ? v : defaultValue; }
+        public static string GetString(string key, string defaultValue)
+        {
+            Load();
+            string value;
+            return strings.TryGetValue(key, out value) ? value : defaultValue;
+        }
 
-        public static void SetInt(string key, int value) { Load(); Remove(key); ints[key] = value; Save(); }
-        public static void SetString(string key, string value) { Load(); Remove(key); strings[key] = value; Save(); }
+        public static void SetInt(string key, int value)
+        {
+            Load();
+            Remove(key);
+            ints[key] = value;
+            Save();
+        }
+        public static void SetString(string key, string value)
+        {
+            Load();
+            Remove(key);
+            strings[key] = value;
+            Save();
+        }
 
-        public static bool HasKey(string key) { Load(); return ints.ContainsKey(key) || floats.ContainsKey(key) || strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Load(); Remove(key); Save(); }
+        public static bool HasKey(string key)
+        {
+            Load();
+            return ints.ContainsKey(key) || strings.ContainsKey(key);
+        }
+        public static void DeleteKey(string key)
+        {
+            Load();
+            Remove(key);
+            Save();
+        }
 
         public static void DeleteAll()
         {
             Load();
             ints.Clear();
-            floats.Clear();
             strings.Clear();
             Save();
         }
@@ -211,18 +265,22 @@ namespace UnityEngine
                 var request = (HttpWebRequest)WebRequest.Create(url);
                 request.Timeout = 3000;
                 using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                    text = reader.ReadToEnd();
+                {
+                    using (var reader = new StreamReader(response.GetResponseStream()))
+                    {
+                        text = reader.ReadToEnd();
+                    }
+                }
             }
-            catch (WebException e)
+            catch (WebException exception)
             {
-                var response = e.Response as HttpWebResponse;
-                error = response != null ? (int)response.StatusCode + " " + response.StatusDescription : e.Message;
+                var response = exception.Response as HttpWebResponse;
+                error = response != null ? (int)response.StatusCode + " " + response.StatusDescription : exception.Message;
                 text = "";
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                error = e.Message;
+                error = exception.Message;
                 text = "";
             }
         }

@@ -24,7 +24,10 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (var l in listeners.ToArray()) l();
+            foreach (var listener in listeners.ToArray())
+            {
+                listener();
+            }
         }
     }
 }
@@ -45,7 +48,10 @@ namespace UnityEngine.EventSystems
 
         void OnDisable()
         {
-            if (current == this) current = null;
+            if (current == this)
+            {
+                current = null;
+            }
         }
     }
 
@@ -121,7 +127,10 @@ namespace UnityEngine.UI
 
         public void OnPointerClick(PointerEventData eventData)
         {
-            if (isActiveAndEnabled) clicked.Invoke();
+            if (isActiveAndEnabled)
+            {
+                clicked.Invoke();
+            }
         }
     }
 
