@@ -9,18 +9,27 @@ using ZendaRa;
 
 public static class Program
 {
-    public static int Main(string[] args)
+    public static int Main(string[] arguments)
     {
         int port = Settings.Int("CONFIG_SERVER_PORT", 0);
-        if (port > 0) ConfigServer.Start(port);
+        if (port > 0)
+        {
+            ConfigServer.Start(port);
+        }
         Boot();
-        var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
+        var input = arguments.Length > 0 ? new StreamReader(arguments[0]) : Console.In;
         string line;
         while (!EngineHost.QuitRequested && (line = input.ReadLine()) != null)
         {
-            if (!Run(line)) break;
+            if (!Run(line))
+            {
+                break;
+            }
         }
-        if (port > 0) ConfigServer.Stop();
+        if (port > 0)
+        {
+            ConfigServer.Stop();
+        }
         return 0;
     }
 
@@ -82,44 +91,70 @@ public static class Program
     public static bool Run(string line)
     {
         line = line.Trim();
-        if (line.Length == 0 || line.StartsWith("#")) return true;
+        if (line.Length == 0 || line.StartsWith("#"))
+        {
+            return true;
+        }
         int space = line.IndexOf(' ');
         string command = space < 0 ? line : line.Substring(0, space);
-        string arg = space < 0 ? "" : line.Substring(space + 1).Trim();
+        string argument = space < 0 ? "" : line.Substring(space + 1).Trim();
         switch (command)
         {
             case "wait":
-                EngineHost.RunSeconds(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture));
+                EngineHost.RunSeconds(float.Parse(argument, System.Globalization.CultureInfo.InvariantCulture));
                 break;
             case "frames":
-                EngineHost.RunFrames(int.Parse(arg));
+                EngineHost.RunFrames(int.Parse(argument));
                 break;
             case "click":
-                var clicked = Target(arg);
-                if (clicked != null) EngineHost.Click(clicked);
+                var clicked = Target(argument);
+                if (clicked != null)
+                {
+                    EngineHost.Click(clicked);
+                }
                 break;
             case "press":
-                var pressed = Target(arg);
-                if (pressed != null) EngineHost.Press(pressed);
+                var pressed = Target(argument);
+                if (pressed != null)
+                {
+                    EngineHost.Press(pressed);
+                }
                 break;
             case "release":
                 EngineHost.Release();
                 break;
             case "drag":
-                var parts = arg.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                var parts = argument.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
                 var from = parts.Length == 2 ? Target(parts[0]) : null;
                 var to = parts.Length == 2 ? Target(parts[1]) : null;
-                if (from != null && to != null) EngineHost.Drag(from, to);
+                if (from != null && to != null)
+                {
+                    EngineHost.Drag(from, to);
+                }
                 break;
             case "key":
                 KeyCode key;
-                if (Enum.TryParse(arg, out key)) EngineHost.Key(key);
-                else Console.WriteLine("unknown key: " + arg);
+                if (Enum.TryParse(argument, out key))
+                {
+                    EngineHost.Key(key);
+                }
+                else
+                {
+                    Console.WriteLine("unknown key: " + argument);
+                }
                 break;
             case "show":
-                if (arg.Length == 0)
-                    foreach (var root in EngineHost.Roots()) Console.Write(EngineHost.Describe(root));
-                else if (Target(arg) != null) Console.Write(EngineHost.Describe(Target(arg)));
+                if (argument.Length == 0)
+                {
+                    foreach (var root in EngineHost.Roots())
+                    {
+                        Console.Write(EngineHost.Describe(root));
+                    }
+                }
+                else if (Target(argument) != null)
+                {
+                    Console.Write(EngineHost.Describe(Target(argument)));
+                }
                 break;
             case "quit":
                 return false;
@@ -134,8 +169,15 @@ public static class Program
     static GameObject Target(string path)
     {
         var go = EngineHost.Find(path);
-        if (go == null) Console.WriteLine("no object at " + path);
-        else if (!go.activeInHierarchy) { Console.WriteLine("inactive: " + path); return null; }
+        if (go == null)
+        {
+            Console.WriteLine("no object at " + path);
+        }
+        else if (!go.activeInHierarchy)
+        {
+            Console.WriteLine("inactive: " + path);
+            return null;
+        }
         return go;
     }
 }

@@ -16,7 +16,10 @@ namespace Ads
         public static void ShowRewardedVideo(string network, Action<bool> onClosed)
         {
             Debug.Log("[ads] rewarded video (" + network + ") finished");
-            if (onClosed != null) onClosed(true);
+            if (onClosed != null)
+            {
+                onClosed(true);
+            }
         }
 
         public static void RequestInterstitial(string placement)

@@ -62,7 +62,10 @@ namespace PelviNia.AndroidNativeAudio
         public static void pauseAll()
         {
             pausedByPauseAll.Clear();
-            foreach (int id in playing) pausedByPauseAll.Add(id);
+            foreach (int id in playing)
+            {
+                pausedByPauseAll.Add(id);
+            }
             pausedByPauseAll.Sort();
             playing.Clear();
             Debug.Log("[audio] pause all music" + List(pausedByPauseAll));
@@ -70,12 +73,15 @@ namespace PelviNia.AndroidNativeAudio
 
         public static void resumeAll()
         {
-            foreach (int id in pausedByPauseAll) playing.Add(id);
+            foreach (int id in pausedByPauseAll)
+            {
+                playing.Add(id);
+            }
             Debug.Log("[audio] resume all music" + List(pausedByPauseAll));
             pausedByPauseAll.Clear();
         }
 
-        public static void seekTo(int musicID, int msec)
+        public static void seekTo(int musicID, int milliseconds)
         {
         }
 
@@ -101,9 +107,15 @@ namespace PelviNia.AndroidNativeAudio
 
         static string List(List<int> ids)
         {
-            if (ids.Count == 0) return ": none playing";
+            if (ids.Count == 0)
+            {
+                return ": none playing";
+            }
             var names = new List<string>();
-            foreach (int id in ids) names.Add(Describe(id));
+            foreach (int id in ids)
+            {
+                names.Add(Describe(id));
+            }
             return ": " + string.Join(", ", names.ToArray());
         }
     }

@@ -19,7 +19,10 @@ namespace Billing
         public static void Purchase(string productId, Action<bool> onResult)
         {
             Debug.Log("[billing] purchase " + productId + ": " + (paid ? "paid" : "unpaid"));
-            if (onResult != null) onResult(paid);
+            if (onResult != null)
+            {
+                onResult(paid);
+            }
         }
     }
 }

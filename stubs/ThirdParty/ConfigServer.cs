@@ -28,11 +28,11 @@ public static class ConfigServer
     {
         Stop();
         configs = JsonMapper.ToObject(File.ReadAllText(DataFile));
-        var l = new HttpListener();
-        l.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        l.Start();
-        listener = l;
-        thread = new Thread(() => Serve(l));
+        var httpListener = new HttpListener();
+        httpListener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+        httpListener.Start();
+        listener = httpListener;
+        thread = new Thread(() => Serve(httpListener));
         thread.IsBackground = true;
         thread.Name = "ConfigServer";
         thread.Start();
@@ -40,22 +40,25 @@ public static class ConfigServer
 
     public static void Stop()
     {
-        if (listener == null) return;
-        var l = listener;
+        if (listener == null)
+        {
+            return;
+        }
+        var httpListener = listener;
         listener = null;
-        l.Close();
+        httpListener.Close();
         thread.Join(1000);
         thread = null;
     }
 
-    static void Serve(HttpListener l)
+    static void Serve(HttpListener httpListener)
     {
         while (true)
         {
             HttpListenerContext context;
             try
             {
-                context = l.GetContext();
+                context = httpListener.GetContext();
             }
             catch (Exception)
             {
@@ -66,9 +69,9 @@ public static class ConfigServer
             {
                 Answer(context);
             }
-            catch (Exception e)
+            catch (Exception exception)
             {
-                Console.WriteLine("[config server] " + e.Message);
+                Console.WriteLine("[config server] " + exception.Message);
             }
         }
     }

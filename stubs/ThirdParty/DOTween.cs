@@ -19,7 +19,7 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
 
         internal abstract void Begin();
-        internal abstract void Apply(float t);
+        internal abstract void Apply(float progress);
 
         internal static void Run(Tween tween)
         {
@@ -49,18 +49,21 @@ namespace DG.Tweening
                         tween.Begin();
                     }
                     tween.elapsed += Time.deltaTime;
-                    float t = tween.duration <= 0f ? 1f : Mathf.Clamp01(tween.elapsed / tween.duration);
-                    tween.Apply(t);
-                    if (t >= 1f)
+                    float progress = tween.duration <= 0f ? 1f : Mathf.Clamp01(tween.elapsed / tween.duration);
+                    tween.Apply(progress);
+                    if (progress >= 1f)
                     {
                         running.Remove(tween);
-                        if (tween.onComplete != null) tween.onComplete();
+                        if (tween.onComplete != null)
+                        {
+                            tween.onComplete();
+                        }
                     }
                 }
-                catch (Exception e)
+                catch (Exception exception)
                 {
                     running.Remove(tween);
-                    EngineHost.Report(e);
+                    EngineHost.Report(exception);
                 }
             }
         }
@@ -94,9 +97,9 @@ namespace DG.Tweening
             startValue = getter();
         }
 
-        internal override void Apply(float t)
+        internal override void Apply(float progress)
         {
-            if (t >= 1f)
+            if (progress >= 1f)
             {
                 setter(endValue);
                 return;
@@ -107,15 +110,21 @@ namespace DG.Tweening
                 // Each angle turns the short way round, as DOTween's default rotate mode does.
                 delta = new Vector3(ShortAngle(delta.x), ShortAngle(delta.y), ShortAngle(delta.z));
             }
-            setter(startValue + delta * t);
+            setter(startValue + delta * progress);
         }
 
         static float ShortAngle(float degrees)
         {
-            float d = degrees % 360f;
-            if (d > 180f) d -= 360f;
-            if (d < -180f) d += 360f;
-            return d;
+            float angle = degrees % 360f;
+            if (angle > 180f)
+            {
+                angle -= 360f;
+            }
+            if (angle < -180f)
+            {
+                angle += 360f;
+            }
+            return angle;
         }
     }
 
@@ -123,19 +132,19 @@ namespace DG.Tweening
     {
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
-            return Start(new Vector3Tweener(target, () => target.localScale, v => target.localScale = v,
+            return Start(new Vector3Tweener(target, () => target.localScale, value => target.localScale = value,
                 new Vector3(endValue, endValue, endValue), duration, false));
         }
 
         public static Tweener DOMove(this Transform target, Vector3 endValue, float duration)
         {
-            return Start(new Vector3Tweener(target, () => target.position, v => target.position = v,
+            return Start(new Vector3Tweener(target, () => target.position, value => target.position = value,
                 endValue, duration, false));
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration)
         {
-            return Start(new Vector3Tweener(target, () => target.localEulerAngles, v => target.localEulerAngles = v,
+            return Start(new Vector3Tweener(target, () => target.localEulerAngles, value => target.localEulerAngles = value,
                 endValue, duration, true));
         }
 
@@ -148,10 +157,10 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
+        public static T OnComplete<T>(this T tween, TweenCallback action) where T : Tween
         {
-            t.onComplete = action;
-            return t;
+            tween.onComplete = action;
+            return tween;
         }
     }
 }

@@ -2,7 +2,6 @@
 // RefillCells fills the content with cells made from the cell prefab, from a given index on.
 // No scrolling and no viewport: every cell from the index to totalCount is made.
 using System;
-using System.Reflection;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -25,19 +24,7 @@ namespace UnityEngine.UI
             }
             for (int index = Math.Max(offset, 0); index < totalCount; index++)
             {
-                GameObject cell = Instantiate(prefabSource, content);
-                ProvideData(cell, index);
-            }
-        }
-
-        /// <summary>Tells the cell its index, as the real one does with the "ScrollCellIndex" message.</summary>
-        static void ProvideData(GameObject cell, int index)
-        {
-            foreach (MonoBehaviour behaviour in cell.GetComponents<MonoBehaviour>())
-            {
-                MethodInfo method = behaviour.GetType().GetMethod("ScrollCellIndex",
-                    BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(int) }, null);
-                if (method != null) method.Invoke(behaviour, new object[] { index });
+                Instantiate(prefabSource, content);
             }
         }
     }

@@ -8,25 +8,31 @@ public static class PlayerPrefsX
 {
     public static bool SetStringArray(string key, string[] stringArray)
     {
-        var sb = new StringBuilder();
-        sb.Append(stringArray.Length).Append(':');
+        var builder = new StringBuilder();
+        builder.Append(stringArray.Length).Append(':');
         foreach (string item in stringArray)
         {
-            foreach (char c in item ?? string.Empty)
+            foreach (char character in item ?? string.Empty)
             {
-                if (c == '\\' || c == '|') sb.Append('\\');
-                sb.Append(c);
+                if (character == '\\' || character == '|')
+                {
+                    builder.Append('\\');
+                }
+                builder.Append(character);
             }
-            sb.Append('|');
+            builder.Append('|');
         }
-        PlayerPrefs.SetString(key, sb.ToString());
+        PlayerPrefs.SetString(key, builder.ToString());
         return true;
     }
 
     /// <summary>An empty array when the key is missing or does not hold a string array.</summary>
     public static string[] GetStringArray(string key)
     {
-        if (!PlayerPrefs.HasKey(key)) return new string[0];
+        if (!PlayerPrefs.HasKey(key))
+        {
+            return new string[0];
+        }
         string value = PlayerPrefs.GetString(key);
         int colon = value.IndexOf(':');
         int count;
@@ -39,19 +45,19 @@ public static class PlayerPrefsX
         var item = new StringBuilder();
         for (int i = colon + 1; i < value.Length; i++)
         {
-            char c = value[i];
-            if (c == '\\' && i + 1 < value.Length)
+            char character = value[i];
+            if (character == '\\' && i + 1 < value.Length)
             {
                 item.Append(value[++i]);
             }
-            else if (c == '|')
+            else if (character == '|')
             {
                 items.Add(item.ToString());
                 item.Length = 0;
             }
             else
             {
-                item.Append(c);
+                item.Append(character);
             }
         }
         if (items.Count != count)

@@ -76,7 +76,7 @@ namespace Spine
     public class AnimationState
     {
         public delegate void TrackEntryDelegate(TrackEntry trackEntry);
-        public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event e);
+        public delegate void TrackEntryEventDelegate(TrackEntry trackEntry, Event animationEvent);
 
         const float Epsilon = 1e-4f;
 
@@ -105,9 +105,14 @@ namespace Spine
         {
             Animation animation;
             if (animationName == null || !animations.TryGetValue(animationName, out animation))
+            {
                 throw new ArgumentException("Animation not found: " + animationName, "animationName");
+            }
             var entry = new TrackEntry(trackIndex, animation, loop);
-            while (tracks.Count <= trackIndex) tracks.Add(null);
+            while (tracks.Count <= trackIndex)
+            {
+                tracks.Add(null);
+            }
             TrackEntry last = tracks[trackIndex];
             if (last == null)
             {
@@ -115,15 +120,22 @@ namespace Spine
                 entry.delay = delay;
                 return entry;
             }
-            while (last.next != null) last = last.next;
+            while (last.next != null)
+            {
+                last = last.next;
+            }
             last.next = entry;
             if (delay <= 0f)
             {
                 float duration = last.animation.duration;
                 if (last.loop && duration > 0f)
+                {
                     delay += duration * (1 + (int)(last.trackTime / duration + Epsilon));
+                }
                 else
+                {
                     delay += duration;
+                }
             }
             entry.delay = delay;
             return entry;
@@ -135,19 +147,25 @@ namespace Spine
             for (int i = 0; i < tracks.Count; i++)
             {
                 TrackEntry current = tracks[i];
-                if (current == null) continue;
-                float d = delta;
+                if (current == null)
+                {
+                    continue;
+                }
+                float trackDelta = delta;
                 if (current.delay > 0f)
                 {
-                    current.delay -= d;
-                    if (current.delay > Epsilon) continue;
-                    d = -current.delay;
+                    current.delay -= trackDelta;
+                    if (current.delay > Epsilon)
+                    {
+                        continue;
+                    }
+                    trackDelta = -current.delay;
                     current.delay = 0f;
-                    Play(current, -1f, d);
+                    Play(current, -1f, trackDelta);
                     continue;
                 }
                 float from = current.started ? current.trackTime : -1f;
-                current.trackTime += d;
+                current.trackTime += trackDelta;
                 Play(current, from, current.trackTime);
             }
         }
@@ -162,9 +180,15 @@ namespace Spine
             {
                 entry.trackTime = Math.Max(to, 0f);
                 entry.started = true;
-                if (!Raise(entry, from, to)) return;
+                if (!Raise(entry, from, to))
+                {
+                    return;
+                }
                 TrackEntry next = entry.next;
-                if (next == null || entry.trackTime + Epsilon < next.delay) return;
+                if (next == null || entry.trackTime + Epsilon < next.delay)
+                {
+                    return;
+                }
                 float over = Math.Max(entry.trackTime - next.delay, 0f);
                 next.delay = 0f;
                 tracks[entry.trackIndex] = next;
@@ -181,38 +205,56 @@ namespace Spine
             float duration = animation.duration;
             if (!entry.loop || duration <= 0f)
             {
-                foreach (var e in animation.events)
+                foreach (var animationEvent in animation.events)
                 {
-                    if (e.time > from + Epsilon && e.time <= to + Epsilon && !RaiseEvent(entry, e)) return false;
+                    if (animationEvent.time > from + Epsilon && animationEvent.time <= to + Epsilon && !RaiseEvent(entry, animationEvent))
+                    {
+                        return false;
+                    }
                 }
-                if (duration > from + Epsilon && duration <= to + Epsilon && !RaiseComplete(entry)) return false;
+                if (duration > from + Epsilon && duration <= to + Epsilon && !RaiseComplete(entry))
+                {
+                    return false;
+                }
                 return true;
             }
             for (int loop = Math.Max(0, (int)Math.Floor(from / duration)); loop * duration <= to + Epsilon; loop++)
             {
                 float start = loop * duration;
-                foreach (var e in animation.events)
+                foreach (var animationEvent in animation.events)
                 {
-                    float t = start + e.time;
-                    if (t > from + Epsilon && t <= to + Epsilon && !RaiseEvent(entry, e)) return false;
+                    float time = start + animationEvent.time;
+                    if (time > from + Epsilon && time <= to + Epsilon && !RaiseEvent(entry, animationEvent))
+                    {
+                        return false;
+                    }
                 }
                 float end = start + duration;
-                if (end > from + Epsilon && end <= to + Epsilon && !RaiseComplete(entry)) return false;
+                if (end > from + Epsilon && end <= to + Epsilon && !RaiseComplete(entry))
+                {
+                    return false;
+                }
             }
             return true;
         }
 
-        bool RaiseEvent(TrackEntry entry, Event e)
+        bool RaiseEvent(TrackEntry entry, Event animationEvent)
         {
             TrackEntryEventDelegate handler = Event;
-            if (handler != null) handler(entry, e);
+            if (handler != null)
+            {
+                handler(entry, animationEvent);
+            }
             return IsCurrent(entry);
         }
 
         bool RaiseComplete(TrackEntry entry)
         {
             TrackEntryDelegate handler = Complete;
-            if (handler != null) handler(entry);
+            if (handler != null)
+            {
+                handler(entry);
+            }
             return IsCurrent(entry);
         }
 
@@ -252,7 +294,10 @@ namespace Spine.Unity
         {
             get
             {
-                if (state == null) Initialize();
+                if (state == null)
+                {
+                    Initialize();
+                }
                 return state;
             }
         }
@@ -262,7 +307,9 @@ namespace Spine.Unity
             state = new AnimationState(LoadAnimations(skeletonDataPath));
             EngineHost.OnFrame += Tick;
             if (!string.IsNullOrEmpty(startingAnimation))
+            {
                 state.AddAnimation(0, startingAnimation, startingLoop, 0f);
+            }
         }
 
         /// <summary>Runs once a frame: the animation moves while its object is active.</summary>
@@ -273,7 +320,10 @@ namespace Spine.Unity
                 EngineHost.OnFrame -= Tick;
                 return;
             }
-            if (isActiveAndEnabled) state.Update(Time.deltaTime);
+            if (isActiveAndEnabled)
+            {
+                state.Update(Time.deltaTime);
+            }
         }
 
         static Dictionary<string, Animation> LoadAnimations(string path)
@@ -286,7 +336,10 @@ namespace Spine.Unity
                 return animations;
             }
             JsonData root = JsonMapper.ToObject(asset.text);
-            if (!root.ContainsKey("animations")) return animations;
+            if (!root.ContainsKey("animations"))
+            {
+                return animations;
+            }
             JsonData list = root["animations"];
             foreach (string name in list.Keys)
             {
@@ -298,18 +351,21 @@ namespace Spine.Unity
                     JsonData eventList = data["events"];
                     for (int i = 0; i < eventList.Count; i++)
                     {
-                        JsonData e = eventList[i];
-                        float time = e.ContainsKey("time") ? ToFloat(e["time"]) : 0f;
-                        events.Add(new Event(new EventData((string)e["name"]), time));
+                        JsonData eventJson = eventList[i];
+                        float time = eventJson.ContainsKey("time") ? ToFloat(eventJson["time"]) : 0f;
+                        events.Add(new Event(new EventData((string)eventJson["name"]), time));
                     }
                 }
                 // A stable sort keeps the file's order for events at the same time.
                 var ordered = new List<Event>();
-                foreach (var e in events)
+                foreach (var animationEvent in events)
                 {
                     int at = ordered.Count;
-                    while (at > 0 && ordered[at - 1].time > e.time) at--;
-                    ordered.Insert(at, e);
+                    while (at > 0 && ordered[at - 1].time > animationEvent.time)
+                    {
+                        at--;
+                    }
+                    ordered.Insert(at, animationEvent);
                 }
                 animations[name] = new Animation(duration, ordered);
             }
@@ -318,9 +374,18 @@ namespace Spine.Unity
 
         static float ToFloat(JsonData value)
         {
-            if (value.IsDouble) return (float)(double)value;
-            if (value.IsInt) return (int)value;
-            if (value.IsLong) return (long)value;
+            if (value.IsDouble)
+            {
+                return (float)(double)value;
+            }
+            if (value.IsInt)
+            {
+                return (int)value;
+            }
+            if (value.IsLong)
+            {
+                return (long)value;
+            }
             return 0f;
         }
     }

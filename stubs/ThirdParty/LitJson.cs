@@ -1,3 +1,4 @@
+// Stand-in for the game's modified LitJson: the JsonData members ValueAsObject and ValueAsString.
 using System.Collections.Generic;
 
 namespace LitJson
@@ -17,16 +18,9 @@ namespace LitJson
             return members;
         }
 
-        /// <summary>
-        /// A value that is not a string gives its JSON text.
-        /// </summary>
         public static string ValueAsString(this JsonData jsonData)
         {
-            if (jsonData.IsString)
-            {
-                return (string)jsonData;
-            }
-            return jsonData.ToJson();
+            return (string)jsonData;
         }
     }
 }
