@@ -1,4 +1,4 @@
-// Stand-in for the game's modified LitJson: the JsonData members ValueAsObject and ValueAsString.
+// Stand-in for a LitJson build that has the JsonData members ValueAsObject and ValueAsString.
 using System.Collections.Generic;
 
 namespace LitJson
