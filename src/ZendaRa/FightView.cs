@@ -25,7 +25,6 @@ namespace ZendaRa
         Button failHomeButton;
 
         FightContext fightContext;
-        bool listening;
         bool resultShown;
 
         public override void InitOnce()
@@ -76,30 +75,20 @@ namespace ZendaRa
 
         void AddListeners()
         {
-            if (listening)
-            {
-                return;
-            }
             XJEventManager eventManager = Singleton<XJEventManager>.Instance;
             eventManager.AddListener(XJEventType.GAME_NEXT_WAVE, OnNextWave);
             eventManager.AddListener(XJEventType.GAME_END_WIN, OnWin);
             eventManager.AddListener(XJEventType.GAME_END_FAIL, OnFail);
             eventManager.AddListener(XJEventType.GAME_CLEAR, OnClear);
-            listening = true;
         }
 
         void RemoveListeners()
         {
-            if (!listening)
-            {
-                return;
-            }
             XJEventManager eventManager = Singleton<XJEventManager>.Instance;
             eventManager.RemoveListener(XJEventType.GAME_NEXT_WAVE, OnNextWave);
             eventManager.RemoveListener(XJEventType.GAME_END_WIN, OnWin);
             eventManager.RemoveListener(XJEventType.GAME_END_FAIL, OnFail);
             eventManager.RemoveListener(XJEventType.GAME_CLEAR, OnClear);
-            listening = false;
         }
 
         void OnNextWave(object sender, EventArgs e)
