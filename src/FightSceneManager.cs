@@ -300,8 +300,11 @@ public class FightSceneManager : MonoBehaviour
                     case GameMode.MainMission:
                         {
                             // SaveData must run before gameClear is read, since it sets gameClear
-                            // for this stage.
-                            SaveData();
+                            // for this stage. A fight already lost saves no progress.
+                            if (!gameOver)
+                            {
+                                SaveData();
+                            }
                             SynchronousData();
                                 if (gameClear)
                                 {

@@ -74,9 +74,9 @@ public class StrategyGameProfile {
 
 			
 
-			// The update targets the row with id 0 whatever the id field holds; when no row
-			// matches, InsertToDatabase writes every field at once.
-			int update_number = dbAccess.UpdateInto("profile", new string[]{"gold"}, new int[]{gold}, " id=0");
+			// The update targets this profile's row; when no row matches, InsertToDatabase writes
+			// every field at once.
+			int update_number = dbAccess.UpdateInto("profile", new string[]{"gold"}, new int[]{gold}, " id=" + id);
 
 			if(update_number == 0)
 
@@ -114,7 +114,7 @@ public class StrategyGameProfile {
 
 			
 
-			int update_number = dbAccess.UpdateInto("profile", new string[]{"mission_day"}, new int[]{missionDay}, " id=0");
+			int update_number = dbAccess.UpdateInto("profile", new string[]{"mission_day"}, new int[]{missionDay}, " id=" + id);
 
 			if(update_number == 0)
 
@@ -150,7 +150,7 @@ public class StrategyGameProfile {
 
 			
 
-			int update_number = dbAccess.UpdateInto("profile", new string[]{"accumulated_day"}, new int[]{accumulatedDay}, " id=0");
+			int update_number = dbAccess.UpdateInto("profile", new string[]{"accumulated_day"}, new int[]{accumulatedDay}, " id=" + id);
 
 			if(update_number == 0)
 
@@ -186,7 +186,7 @@ public class StrategyGameProfile {
 
 			
 
-			int update_number = dbAccess.UpdateInto("profile", new string[]{"hunt_day"}, new int[]{huntDay}, " id=0");
+			int update_number = dbAccess.UpdateInto("profile", new string[]{"hunt_day"}, new int[]{huntDay}, " id=" + id);
 
 			if(update_number == 0)
 
@@ -218,7 +218,7 @@ public class StrategyGameProfile {
 
 
 
-			int update_number = dbAccess.UpdateInto("profile", new string[]{"ads_count"}, new int[]{adsCount}, " id=0");
+			int update_number = dbAccess.UpdateInto("profile", new string[]{"ads_count"}, new int[]{adsCount}, " id=" + id);
 
 			if(update_number == 0)
 
@@ -416,7 +416,7 @@ public class StrategyGameProfile {
 		// something else assigns them.
 		dbAccess.UpdateInto("profile", new string[]{"gold", "mission_day", "accumulated_day", "hunt_day"}, 
 
-			new int[]{40, 0, 0, 0}, " id=0");
+			new int[]{40, 0, 0, 0}, " id=" + id);
 
 
 

@@ -17,6 +17,11 @@ public class Toast : BaseView
 
 	public Text tip;
 
+	/// <summary>
+	/// The BG's alpha in the view, read once, so a fade that was cut short does not lower it.
+	/// </summary>
+	float bgAlpha;
+
 	public void Show(string content,ToastStyle toastStyle)
 	{
 		// Pops the current context before pushing, so this replaces the top context instead of
@@ -105,7 +110,7 @@ public class Toast : BaseView
 
 		Image bg = transform.Find ("BG").GetComponent<Image>();
 
-		float finalAlpha = bg.color.a;
+		float finalAlpha = bgAlpha;
 
 		// A panel whose BG alpha is 0 or below 0.01 skips the loop and shows the tip at once.
 		while (Mathf.Abs (lerpAlpha - finalAlpha) > 0.01f) {
@@ -203,7 +208,7 @@ public class Toast : BaseView
 
 	public override void InitOnce()
 	{
-		
+		bgAlpha = transform.Find ("BG").GetComponent<Image>().color.a;
 	}
 
 	void Init()

@@ -240,7 +240,14 @@ public class FightTests
         Game.Boot();
         Team("100");
         Enter("arena");
+        // A collider on the enemies' layer that is no hurt box takes no hit and stops none.
+        var front = Opponents[0];
+        var rock = new GameObject("rock");
+        rock.layer = LayerMask.NameToLayer("Opponent");
+        rock.AddComponent<BoxCollider2D>();
+        rock.transform.SetParent(front.transform, false);
         RunUntil(() => Game.Shown("Canvas/FightView/fail"), 60);
+        Assert.True(front.Blood < front.MaxBlood);
         Assert.Equal("Defeat...", Game.Text("Canvas/FightView/fail/title"));
         Game.Run("click Canvas/FightView/fail/home", "wait 3");
         Assert.Equal(new[] { "2", "1/3", "40" }, new[] { Game.Text(Home + "Image_survive/days"), Game.Text(Home + "arena/Text"), Game.Text(Home + "Image_gold/Text") });
@@ -341,7 +348,23 @@ public class FightTests
         Game.Run("wait 2.5");
         Assert.Single(fail);
         Assert.True(Game.Shown("Canvas/FightView/fail"));
+        // The enemies falling after the wipe, the last wave's too, win nothing.
+        foreach (var o in Opponents.ToList()) Kill(o);
+        RunUntil(() => Opponents.All(o => o.State != CharacterState.DEAD), 10);
+        foreach (var o in Opponents.ToList()) Kill(o);
+        Game.Run("wait 3");
+        Assert.Single(fail);
         Assert.Equal(new[] { 0, 40, 1 }, new[] { Profile.MissionDay, Profile.Gold, Profile.AccumulatedDay });
+    }
+
+    [Fact]
+    public void NoticeWhoseLastListenerLeftOnlyWarns()
+    {
+        var events = new XJEventManager();
+        EventHandler listener = (s, e) => { };
+        events.AddListener(XJEventType.GAME_END_WIN, listener);
+        events.RemoveListener(XJEventType.GAME_END_WIN, listener);
+        events.PostNotification(XJEventType.GAME_END_WIN, null, null);
     }
 
     [Fact]

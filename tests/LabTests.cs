@@ -171,7 +171,7 @@ public class LabTests
         Assert.Equal("102", Model("Team_1"));
         Assert.Equal("Texture/HeadIcon/102", Icon("TeamPanel/Team1"));
         Assert.False(PlayerPrefs.HasKey("Compound_1") || PlayerPrefs.HasKey("Compound_2"));
-        Assert.DoesNotContain("100", Rows());
+        Assert.Equal(new[] { "102" }, Rows());
         Assert.Equal(15, Profile.Gold);
         Assert.False(Game.Shown(P + "ScreenMask"));
         Assert.Equal(0, EngineHost.ExceptionCount);

@@ -68,6 +68,10 @@ public class ServiceTests
         Assert.Matches(@"pause all music: .*Music_CompoundView", Log);
         EngineHost.ApplicationPause(false);
         Assert.Matches(@"resume all music: .*Music_CompoundView", Log);
+        // Another track stops the one playing.
+        int mark = Log.Length;
+        AudioManager.Instance.PlayRandomMusic(MusicType.Music_FightScene, 1);
+        Assert.Matches(@"pause music \d+ \(sound/music/Music_CompoundView", Log.Substring(mark));
         AudioManager.Instance.MusicStatus = false;
         EngineHost.ApplicationPause(true);
         EngineHost.ApplicationPause(false);
@@ -181,7 +185,7 @@ public class ServiceTests
         Assert.Equal(1, StrategyGameData.Instance.profile.AdsCount);
         progress.Init(new ZendaRaObject { adsNeed = 3 }, () => paid++);
         Game.Run("click ads");
-        Assert.Equal("0/3", progress.progressText.text);
+        Assert.Equal("2/3", progress.progressText.text);
         Assert.Equal(2, paid);
 
         var watch = Make<ButtonWatchAds>("watch");
@@ -216,6 +220,13 @@ public class ServiceTests
             Assert.Equal("hello", Game.Text("Canvas/Toast/BG/content"));
             Game.Run("click Canvas/Toast/mask");
         }
+        // A fade cut short leaves the next fade its full alpha.
+        ContextManager.Instance.Push(new ToastContext("fade", ToastStyle.FADE));
+        Game.Run("frames 1", "click Canvas/Toast/mask");
+        ContextManager.Instance.Push(new ToastContext("fade", ToastStyle.FADE));
+        Game.Run("frames 20");
+        Assert.Equal(0.8f, Game.Find("Canvas/Toast/BG").GetComponent<Image>().color.a, 1);
+        Game.Run("click Canvas/Toast/mask");
         ContextManager.Instance.Push(new ToastContext("odd", (ToastStyle)9));
         Game.Run("frames 12");
         Assert.False(Game.Shown("Canvas/Toast/BG/tip"));
@@ -268,13 +279,20 @@ public class ServiceTests
     }
 
     [Fact]
-    public void StoredTeamShorterThanFourSlotsIsEmptied()
+    public void ProfileKeepsToItsOwnRowAndAShortStoredTeamIsEmptied()
     {
         Game.Boot();
+        StrategyGameData.Instance.profile.Gold = 40;
         StrategyGameData.Instance.profile.CurrentPlayerTeam = new[] { "7" };
+        var other = new StrategyGameProfile { id = 1 };
+        other.Init(OpenDatabase(Game.DataDir));
+        other.Gold = 55;
         var reloaded = new StrategyGameProfile();
         reloaded.Init(OpenDatabase(Game.DataDir));
+        Assert.Equal(40, reloaded.Gold);
         Assert.Equal(new[] { "-1", "-1", "-1", "-1" }, reloaded.CurrentPlayerTeam);
+        other.Init(OpenDatabase(Game.DataDir));
+        Assert.Equal(55, other.Gold);
     }
 
     [Fact]

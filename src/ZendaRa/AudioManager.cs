@@ -9,9 +9,10 @@ namespace ZendaRa
         public static AudioManager Instance;
 
         /// <summary>
-        /// Size of one playback batch. Each tone type can be in the queue at most once per batch.
+        /// Size of one playback batch: one slot per loaded tone type, since each type can be in
+        /// the queue at most once per batch.
         /// </summary>
-        private const int TONEQUEUE_MAX = 20;
+        private const int TONEQUEUE_MAX = 26;
 
         private ToneType[] toneQueue = new ToneType[TONEQUEUE_MAX];
 
@@ -94,9 +95,11 @@ namespace ZendaRa
         /// </summary>
         public void PlayMusic (MusicType musicType = MusicType.Max) {
             // The requested type is stored even when music is off. With the default Max, the
-            // loaded track id stays the same, which lets MusicStatus restart the last track.
-            currentMusicType = musicType;
+            // track and its type stay the same, which lets MusicStatus restart the last track.
             if (musicType != MusicType.Max) {
+                // The track playing until now stops before the new one takes its place.
+                StopMusic ();
+                currentMusicType = musicType;
                 currentMusicId = musicIdArray[(int) musicType];
             }
 

@@ -36,6 +36,8 @@ namespace ZendaRa
 				}
 				
 			} else {
+				// Accumulated: every finished ad of the game, as the profile counts them.
+				adsFinishedCount = StrategyGameKit.StrategyGameData.Instance.profile.AdsCount;
 				if (progressBar != null) {
 					progressBar.fillAmount = (float)adsFinishedCount/(float)zendaRaObject.adsNeed;
 				}

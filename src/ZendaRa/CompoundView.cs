@@ -650,8 +650,9 @@ namespace ZendaRa
                     item.name = "MonsterItem";
                     item.GetComponent<Image>().sprite = Resources.Load<Sprite>(headIconPath + targetModelId);
                     monsterItem = item.GetComponent<MonsterItem>();
-                    // The result gets a character id here, and "feizou" later assigns a new one
-                    // from AddCharacter. Only the second id is written to PlayerPrefs.
+                    // The result gets a character id here, and "feizou" later removes that row
+                    // and assigns a new one from AddCharacter. Only the second id is written to
+                    // PlayerPrefs.
                     monsterItem.id = StrategyGameData.Instance.characterDataConfig.AddCharacter(targetModelId);
                     monsterItem.transform.GetChild(0).GetComponent<Image>().sprite = MonsterCraftGameData.Instance
                         .UISpriteArray.QualityBoxSpriteArray[StrategyGameData.Instance.characterDataConfig
@@ -677,6 +678,7 @@ namespace ZendaRa
                     StrategyGameData.Instance.characterDataConfig.RemoveCharacter(PlayerPrefs.GetString("Compound_2"));
                     PlayerPrefs.DeleteKey("Compound_1");
                     PlayerPrefs.DeleteKey("Compound_2");
+                    StrategyGameData.Instance.characterDataConfig.RemoveCharacter(monsterItem.id);
                     monsterItem.id = StrategyGameData.Instance.characterDataConfig.AddCharacter(targetModelId);
                     // The team is filled first, in slot order 1 to 4, before any bag slot is
                     // considered.

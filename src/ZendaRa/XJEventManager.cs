@@ -25,8 +25,11 @@ namespace ZendaRa {
 
         public void RemoveListener (XJEventType eventType, EventHandler callback) {
             if (xjEventDictionary.ContainsKey (eventType)) {
-                // The dictionary entry stays even after its last handler is removed.
+                // The entry goes with its last handler, so later posts of the type only warn.
                 xjEventDictionary[eventType] -= callback;
+                if (xjEventDictionary[eventType] == null) {
+                    xjEventDictionary.Remove (eventType);
+                }
             } else {
                 Debug.LogWarning ("移除时间回调失败，字典中无此类型事件");
             }

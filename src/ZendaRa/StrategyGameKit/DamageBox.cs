@@ -145,6 +145,11 @@ namespace ZendaRa.StrategyGameKit {
 					continue;
 				}
 				
+				// A collider without a hurt box takes no hit.
+				if (targetCharacterHurBox == null) {
+					continue;
+				}
+				
 				//避免重复打击
 				targetID = targetCharacterHurBox.GetInstanceID();
 				if (targetHashSet.Contains(targetID)) {
