@@ -99,13 +99,11 @@ public class GoldPanel : MonoBehaviour
 
                 goldText.text = oldGoldInt + "";
 
-                // The tip is hidden only if a frame lands after 0.7 s; play is cleared on the same
-                // frame, so a frame between 0.5 and 0.7 s leaves the tip showing.
+                // The tip is hidden on the first frame after 0.7 s, and play is cleared with it.
                 if (time > 0.7f) {
                     tip.gameObject.SetActive(false);
+                    play = false;
                 }
-
-                play = false;
             }
             else {
                 if (StrategyGameData.Instance.profile.Gold < 999999)

@@ -69,8 +69,7 @@ public class HUDText : MonoBehaviour
     /// </summary>
     public void Add(string text, float lifeCycle = 3f, bool singleton  = false)
 	{
-        // With singleton set, older texts are cleared first so only one shows; DestroyAll removes
-        // this object's own children, so it only helps when targetPoint is this transform.
+        // With singleton set, older texts under targetPoint are cleared first so only one shows.
         if (singleton)
         {
             DestroyAll();
@@ -106,10 +105,10 @@ public class HUDText : MonoBehaviour
 
 
 	public void DestroyAll(){
-		for (int i = 0; i < transform.childCount; i++) {
+		for (int i = 0; i < targetPoint.childCount; i++) {
 			// Destroy is deferred to the end of the frame, so childCount does not drop during this
 			// loop.
-			Destroy (transform.GetChild (i).gameObject);
+			Destroy (targetPoint.GetChild (i).gameObject);
 		}
 	}
 }

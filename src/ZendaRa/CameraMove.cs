@@ -83,7 +83,7 @@ namespace ZendaRa
                 transform.position.x + ScreenWidthInWorld / 2 - 0.5f);
         }
 
-        void Destroy () {
+        void OnDestroy () {
             Instance = null;
         }
 

@@ -39,6 +39,7 @@ namespace ZendaRa.StrategyGameKit {
 
 		public override bool LosingControl() {	
 			jumpStart = false;
+			showJumpStartedAnimation = false;
 			
 			return false;
 		}
@@ -66,6 +67,7 @@ namespace ZendaRa.StrategyGameKit {
 			// sqrt(40) ≈ 6.32.
 			initialVelocity = Mathf.Sqrt(-2 * character.Gravity * jumpHeight);
 			jumpStart = true;
+			showJumpStartedAnimation = true;
 			expectedJumpPeak = character.transform.position.y + jumpHeight;
 			character.SetVelocityY(initialVelocity);
 		}

@@ -5,7 +5,7 @@ namespace ZendaRa.StrategyGameKit
 {
 	/// <summary>
 	/// Spawns both squads and keeps them in lists. Instance is the most recently awakened loader
-	/// and is cleared when that object is destroyed.
+	/// and is cleared when that loader is destroyed.
 	/// </summary>
 	public class CharacterLoader : MonoBehaviour
 	{
@@ -19,7 +19,9 @@ namespace ZendaRa.StrategyGameKit
 
 		void OnDestroy()
 		{
-			Instance = null;
+			if (Instance == this) {
+				Instance = null;
+			}
 		}
 
 		public List<Character> OpponentTeamList {
