@@ -158,7 +158,7 @@ public class FightTests
         return w;
     }
 
-    [Fact] // J16
+    [Fact]
     public void StoryFightWonOverWavesMovesMissionDayGoldAndDay()
     {
         var w = storyWin.Value;
@@ -169,7 +169,7 @@ public class FightTests
         Assert.Equal(0, w.exceptions);
     }
 
-    [Fact] // J18
+    [Fact]
     public void CombatWalksShootsLaunchesCuresAndKills()
     {
         var w = storyWin.Value;
@@ -203,7 +203,7 @@ public class FightTests
         Assert.Equal(x - 0.6f, me.transform.position.x, 3);
     }
 
-    [Fact] // J28
+    [Fact]
     public void DeathsShakeTheCameraAndTheLastOneZoomsInSlowMotion()
     {
         var w = storyWin.Value;
@@ -213,7 +213,7 @@ public class FightTests
         Assert.Equal(1f, w.timeScaleAfter);
     }
 
-    [Fact] // J30
+    [Fact]
     public void HitEffectsComeFromThePoolAndGoBack()
     {
         var w = storyWin.Value;
@@ -221,7 +221,7 @@ public class FightTests
         Assert.True(w.effectsBackInPool, "every effect went back to the pool");
     }
 
-    [Fact] // J31
+    [Fact]
     public void FightStatisticsCountDamageBothWaysAndTimeToDeath()
     {
         var w = storyWin.Value;
@@ -232,9 +232,9 @@ public class FightTests
         Assert.All(w.deathTimes, t => Assert.True(t > 2.5f));
     }
 
-    // ---------------------------------------------------------------- the other jobs
+    // ---------------------------------------------------------------- the other fights
 
-    [Fact] // J16, the defeat
+    [Fact]
     public void StoryFightLostByWeakTeamKeepsStageAndGold()
     {
         Game.Boot();
@@ -255,7 +255,7 @@ public class FightTests
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
-    [Fact] // J17
+    [Fact]
     public void HuntWonPaysHuntRewardAndMovesHuntDay()
     {
         Game.Boot();
@@ -270,7 +270,7 @@ public class FightTests
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
-    [Fact] // J19, the continue answer (the reset answer ends the trophy rules below)
+    [Fact] // the continue answer (the reset answer ends the trophy rules below)
     public void ClearingLastStageShowsRewardBestScoreAndContinuesHome()
     {
         Game.Boot();

@@ -22,7 +22,7 @@ static class Game
         Directory.CreateDirectory(DataDir);
         Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
         Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
-        PlayerPrefsReset();
+        ResetAsNewProcess();
         if (skipGuide) PlayerPrefs.SetInt("guide", 1);
         if (before != null) before();
         Program.Boot();
@@ -30,7 +30,7 @@ static class Game
         Assert.Equal("HomeScene", EngineHost.LoadedScene);
     }
 
-    static void PlayerPrefsReset()
+    static void ResetAsNewProcess()
     {
         EngineHost.Reset();
         // A new process would open the new folder's database and read the new language's table.

@@ -7,7 +7,7 @@ using Xunit;
 using ZendaRa;
 using ZendaRa.StrategyGameKit;
 
-/// <summary>The lab (J8-J15), the tutorial's lab and craft-book steps (J21) and the rules they rest on.</summary>
+/// <summary>The lab, the tutorial's lab and craft-book steps and the rules they rest on.</summary>
 public class LabTests
 {
     const string P = "Canvas/CompoundView/";
@@ -68,10 +68,10 @@ public class LabTests
         return Game.Shown("Canvas/UiCommonView") && Game.Text(Dialog + "describe") == LTLocalization.GetText(key);
     }
 
-    // ------------------------------------------------------------------ one test a job
+    // ------------------------------------------------------------------ the lab and the tutorial's lab steps
 
     [Fact]
-    public void J8_LabDrawsSavedSlotsAndRemembersBagPage()
+    public void LabDrawsSavedSlotsAndRemembersBagPage()
     {
         Game.Boot();
         Profile.CurrentPlayerTeam = new[] { "-1", Config.AddCharacter("102"), "-1", "-1" };
@@ -93,7 +93,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J9_HoldingShowsShopMonsterAndDropBuysIt()
+    public void HoldingShowsShopMonsterAndDropBuysIt()
     {
         Game.Boot();
         OpenLab();
@@ -112,7 +112,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J10_DragLightsFreeSlotsMovesKeyAndSaleRefunds()
+    public void DragLightsFreeSlotsMovesKeyAndSaleRefunds()
     {
         Game.Boot();
         OpenLab();
@@ -142,7 +142,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J11_ClickShowsDetailsAndLeavingClearsThem()
+    public void ClickShowsDetailsAndLeavingClearsThem()
     {
         Game.Boot();
         OpenLab();
@@ -159,7 +159,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J12_SureFusionSendsResultToTeamTakesGoldAndMaterials()
+    public void SureFusionSendsResultToTeamTakesGoldAndMaterials()
     {
         Game.Boot();
         OpenLab();
@@ -178,7 +178,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J13_OddsDialogShowsRateAdRaisesItAndGoldBuysSureFusion()
+    public void OddsDialogShowsRateAdRaisesItAndGoldBuysSureFusion()
     {
         Game.Boot();
         Own("104", "Bag_1");
@@ -205,7 +205,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J14_LeavingNeedsTeamMemberThenSavesTeam()
+    public void LeavingNeedsTeamMemberThenSavesTeam()
     {
         Game.Boot();
         OpenLab();
@@ -225,7 +225,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J15_CraftBookButtonsOpenTheirMonstersInfo()
+    public void CraftBookButtonsOpenTheirMonstersInfo()
     {
         Game.Boot();
         OpenLab();
@@ -247,7 +247,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J21_TutorialFullTeamThenArenaThenBackFromTheFightToTheLab()
+    public void TutorialFullTeamThenArenaThenBackFromTheFightToTheLab()
     {
         Game.Boot(skipGuide: false);
         OpenLab();
@@ -266,7 +266,7 @@ public class LabTests
     }
 
     [Fact]
-    public void J21_TutorialFusionLeadsToCraftBookAndEndsGuide()
+    public void TutorialFusionLeadsToCraftBookAndEndsGuide()
     {
         Game.Boot(skipGuide: false);
         PlayerPrefs.SetInt("guidestep", 3);
@@ -287,7 +287,7 @@ public class LabTests
         Assert.Equal(0, EngineHost.ExceptionCount);
     }
 
-    // ------------------------------------------------------------------ rules the jobs rest on
+    // ------------------------------------------------------------------ rules the lab rests on
 
     [Fact]
     public void RecipeMatchesEitherOrderOtherwiseNoPreviewRateOrRemix()
