@@ -362,14 +362,11 @@ public class FightSceneManager : MonoBehaviour
     /// </summary>
     /// <returns></returns>
     IEnumerator WaitForNextWave() {
-        // This wait is the same 2.5 s as NEXT_WAVE_WAIT_TIME, but the literal is used, so the two
-        // must be changed together.
-        yield return new WaitForSeconds(2.5f);
+        yield return new WaitForSeconds(NEXT_WAVE_WAIT_TIME);
         currentBatchIndex++;
         // Only reached while currentBatchIndex was below the last index, so the incremented index
         // stays inside the array.
-        WaveData currentBatchTeam = allWaveDataArray[currentBatchIndex];
-        PrepareNextWave(currentBatchTeam);
+        PrepareNextWave(allWaveDataArray[currentBatchIndex]);
         CharacterLoader.Instance.PositionRegression();
         StartCoroutine("FightDelay");
     }
@@ -394,7 +391,6 @@ public class FightSceneManager : MonoBehaviour
     {
         //计算关卡进度
         int currentDay = StrategyGameData.Instance.profile.MissionDay;
-        List<Character> playerTeamList = CharacterLoader.Instance.PlayerTeamList;
         StrategyGameProfile pro = StrategyGameData.Instance.profile;
 
         pro.MissionDay = currentDay + 1;

@@ -12,7 +12,7 @@ namespace ZendaRa
         /// Size of one playback batch: one slot per loaded tone type, since each type can be in
         /// the queue at most once per batch.
         /// </summary>
-        private const int TONEQUEUE_MAX = 26;
+        private const int TONEQUEUE_MAX = (int) ToneType.Max;
 
         private ToneType[] toneQueue = new ToneType[TONEQUEUE_MAX];
 
@@ -46,8 +46,8 @@ namespace ZendaRa
         private void Start () {
             InitSoundStatus ();
             //先读取sound目录下，如果资源数量发生改变，必须需要改变一下
-            int toneNum = 26;
-            int musicNum = 3;
+            int toneNum = (int) ToneType.Max;
+            int musicNum = (int) MusicType.Max;
 
             //创建音效池
             AndroidNativeAudio.makePool (10);
