@@ -115,10 +115,8 @@ public class CupControl : MonoBehaviour, IPointerDownHandler, IPointerUpHandler,
     /// </summary>
     private void NewLine()
     {
-        string stringr = LTLocalization.GetText("6");
-        string chnOldStr = "\\n";
-        string enNewStr = "\n";
-        stringr = stringr.Replace(chnOldStr, enNewStr);
-        cupDescribeText.text = stringr;
+        string description = LTLocalization.GetText("6");
+        description = description.Replace("\\n", "\n");
+        cupDescribeText.text = description;
     }
 }

@@ -21,8 +21,7 @@ namespace ZendaRa
             string str = "{'LanguageType':'" + this.LanguageType + "'";
             List<string> listKey = new List<string> (LanguageData.Keys);
             for (int i = 1; i < listKey.Count; i++) {
-                string tmpKey = listKey [i];
-                str += ",'" + tmpKey + "':'" + LanguageData [listKey [i]] + "'";
+                str += ",'" + listKey [i] + "':'" + LanguageData [listKey [i]] + "'";
             }
             str += "}";
             return str;

@@ -23,7 +23,7 @@ namespace ZendaRa {
 		/// <param name="prefab">Prefab.</param>
 		/// <param name="name">如果需要改变名字的话.</param>
 		public static Transform AddChildFromPrefab(this Transform trans, Transform prefab, string name = null) {
-			Transform newTran = Object.Instantiate (prefab) as Transform;
+			Transform newTran = Object.Instantiate (prefab);
 			// Passing false keeps the prefab's local layout under the new parent.
 			newTran.SetParent (trans, false);
 			// A null name keeps the default clone name.

@@ -14,8 +14,7 @@ namespace ZendaRa
         /// </summary>
         public void Init()
         {
-            GameObject canvasObj = GameObject.Find("Canvas");
-            canvas = canvasObj.transform;
+            canvas = GameObject.Find("Canvas").transform;
         }
 
         public UIType GetUIType(string name)

@@ -53,7 +53,7 @@ namespace ZendaRa.StrategyGameKit
 			}
 			set {
 				maxBlood = value;
-				int rowsAffected = dbAccess.UpdateInto ("character",
+				dbAccess.UpdateInto ("character",
 					new string[] {"blood"}, 
 					new string[] {maxBlood + string.Empty}, " id=" + id);
 			}
@@ -69,7 +69,7 @@ namespace ZendaRa.StrategyGameKit
 			}
 			set {
 				attackValue = value;
-				int rowsAffected = dbAccess.UpdateInto ("character",
+				dbAccess.UpdateInto ("character",
 					new string[] {"attack_value"}, 
 					new string[] {attackValue + string.Empty}, " id=" + id);
 			}
@@ -85,7 +85,7 @@ namespace ZendaRa.StrategyGameKit
 			}
 			set {
 				defenceValue = value;
-				int rowsAffected = dbAccess.UpdateInto ("character",
+				dbAccess.UpdateInto ("character",
 					new string[] {"defence_value"}, 
 					new string[] {defenceValue + string.Empty}, " id=" + id);
 			}

@@ -89,7 +89,7 @@ namespace ZendaRa.StrategyGameKit
 				}
 				var characterDataResourcePath = characterDataDictionary [characterId].resourcePath;
 				var characterPrefab = Resources.Load (characterDataResourcePath) as GameObject;
-				var characterGameObject = Instantiate (characterPrefab) as GameObject;
+				var characterGameObject = Instantiate (characterPrefab);
 				characterGameObject.transform.localScale = Vector3.one;
 				var character = characterGameObject.GetComponent<Character> ();
 				if (characterType == CharacterType.Player) {

@@ -237,7 +237,6 @@ namespace ZendaRa.StrategyGameKit {
 				
 				switch (buffData.buffType) {
 				case BuffType.Cure:
-					GameObject targetGameObj = character.gameObject;
 					// Each cure hit adds another BuffCure component, so hits on the same character
 					// stack.
 					buff = character.gameObject.AddComponent<BuffCure>();
