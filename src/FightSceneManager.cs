@@ -42,9 +42,9 @@ public class FightSceneManager : MonoBehaviour
 
     }
 
-    void LoadEventSuccess(LoadEvenetType obj)
+    void LoadEventSuccess(LoadEvenetType loadEvent)
     {
-        switch (obj) {
+        switch (loadEvent) {
             case LoadEvenetType.SUCCESS:
                 Init();
                 break;
@@ -216,18 +216,18 @@ public class FightSceneManager : MonoBehaviour
     private void EnterPeaceMode() {
         for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
         {
-            Character r = CharacterLoader.Instance.OpponentTeamList[i];
-            if (r.State != CharacterState.DEAD)
+            Character character = CharacterLoader.Instance.OpponentTeamList[i];
+            if (character.State != CharacterState.DEAD)
             {
-                r.State = CharacterState.STANDSTILL;
+                character.State = CharacterState.STANDSTILL;
             }
         }
         for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
         {
-            Character r = CharacterLoader.Instance.PlayerTeamList[i];
-            if (r.State != CharacterState.DEAD)
+            Character character = CharacterLoader.Instance.PlayerTeamList[i];
+            if (character.State != CharacterState.DEAD)
             {
-                r.State = CharacterState.STANDSTILL;
+                character.State = CharacterState.STANDSTILL;
             }
         }
     }
@@ -237,18 +237,18 @@ public class FightSceneManager : MonoBehaviour
     private void EnterFightMode() {
         for (int i = 0; i < CharacterLoader.Instance.OpponentTeamList.Count; i++)
         {
-            Character r = CharacterLoader.Instance.OpponentTeamList[i];
-            if (r.State != CharacterState.DEAD)
+            Character character = CharacterLoader.Instance.OpponentTeamList[i];
+            if (character.State != CharacterState.DEAD)
             {
-                r.State = CharacterState.GROUND;
+                character.State = CharacterState.GROUND;
             }
         }
         for (int i = 0; i < CharacterLoader.Instance.PlayerTeamList.Count; i++)
         {
-            Character r = CharacterLoader.Instance.PlayerTeamList[i];
-            if (r.State != CharacterState.DEAD)
+            Character character = CharacterLoader.Instance.PlayerTeamList[i];
+            if (character.State != CharacterState.DEAD)
             {
-                r.State = CharacterState.GROUND;
+                character.State = CharacterState.GROUND;
             }
         }
     }

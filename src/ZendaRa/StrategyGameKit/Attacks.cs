@@ -27,7 +27,7 @@ namespace ZendaRa.StrategyGameKit {
 		
 		protected List<Character> targetTeamList;
 		
-		protected List<Character> playerTeamList;
+		protected List<Character> ownTeamList;
 		
 		protected Character currentTarget;
 		
@@ -108,10 +108,10 @@ namespace ZendaRa.StrategyGameKit {
 			
 			if (character.CharacterType == CharacterType.Opponent) {
 				targetTeamList = CharacterLoader.Instance.PlayerTeamList;
-				playerTeamList = CharacterLoader.Instance.OpponentTeamList;
+				ownTeamList = CharacterLoader.Instance.OpponentTeamList;
 			} else {
 				targetTeamList = CharacterLoader.Instance.OpponentTeamList;
-				playerTeamList = CharacterLoader.Instance.PlayerTeamList;
+				ownTeamList = CharacterLoader.Instance.PlayerTeamList;
 			}
 			
 			return this;
@@ -172,7 +172,7 @@ namespace ZendaRa.StrategyGameKit {
 
 		public virtual void FindCandidateTarget() 
 		{
-			float maxDistance = float.MaxValue;
+			float nearestDistance = float.MaxValue;
 			currentTarget = null;
 			float dist;
 			for (int i=0;i<targetTeamList.Count;i++) {
@@ -191,9 +191,9 @@ namespace ZendaRa.StrategyGameKit {
 				
 				dist = Vector3.Distance(base.transform.position, pos);
 				
-				if(dist < maxDistance) 
+				if(dist < nearestDistance) 
 				{
-					maxDistance = dist;
+					nearestDistance = dist;
 					currentTarget = targetTeamList[i];
 				}
 			}

@@ -44,15 +44,15 @@ namespace ZendaRa.StrategyGameKit
 			var damageBoxCharacter = info.DamageBox.Character;
 			var damageBoxData = info.DamageBox.DamageBoxData;
 
-			Vector3 box = info.DamageBox.transform.position;
-			Vector3 char1 = this.character.transform.position;
+			Vector3 boxPosition = info.DamageBox.transform.position;
+			Vector3 characterPosition = this.character.transform.position;
 			// The target is pushed away from the box: a box to its right gives -1.
-			int horizontalDirection = box.x > char1.x ? -1 : 1;
+			int horizontalDirection = boxPosition.x > characterPosition.x ? -1 : 1;
 
 			if (damageBoxData.targetShift > 0) {
 				this.character.PushCharacter (damageBoxData.targetShift, damageBoxData.targetShiftTime, horizontalDirection);
 			}
-			ParticleManager.Instance.PlayEffect (damageBoxData.targetEffectId, box, this.character.transform, -horizontalDirection);
+			ParticleManager.Instance.PlayEffect (damageBoxData.targetEffectId, boxPosition, this.character.transform, -horizontalDirection);
 			// Example: attack 10, rate 1.5, defence 3 gives 12. A negative value raises Blood,
 			// which the clamp caps at MaxBlood.
 			float damageValue = damageBoxCharacter.AttackValue * damageBoxData.damageRate - this.character.DefenceValue;

@@ -169,24 +169,24 @@ namespace ZendaRa.StrategyGameKit {
 
 			if (damageBoxData.targetType == TargetType.NearestOpponent) {
 				
-				float maxGap = float.MaxValue;
+				float nearestGap = float.MaxValue;
 				float currentX = character.transform.position.x;
 				int j = 0;
 				// Targets within 0.03 on x of the closest one count as tied. For example, gaps of
 				// 1.00 and 1.02 both stay.
 				float errorXValue = 0.03f;
-				int sortOrder = -1;
+				int frontIndex = -1;
 				for (int i = 0; i < charHurtBoxCount; i++) {
 					float gap = Mathf.Abs(currentX - targetCharacterHurBoxArray[i].transform.position.x);
-					if (maxGap > gap) {
-						maxGap = gap;
+					if (nearestGap > gap) {
+						nearestGap = gap;
 					}
 				}
 				
 				for (int i = 0; i < charHurtBoxCount; i++) {
 					float gap = Mathf.Abs(currentX - targetCharacterHurBoxArray[i].transform.position.x);
 					
-					if (Mathf.Abs(gap - maxGap) < errorXValue) {
+					if (Mathf.Abs(gap - nearestGap) < errorXValue) {
 						// Compacts the tied targets into the front of the same array; j is their
 						// count.
 						targetCharacterHurBoxArray[j++] = targetCharacterHurBoxArray[i];
@@ -199,21 +199,21 @@ namespace ZendaRa.StrategyGameKit {
 					int order = targetCharacterHurBoxArray[i].Character.SortingOrder;
 					if(maxSortOrder < order) {
 						maxSortOrder = order;
-						sortOrder = i;
+						frontIndex = i;
 					} 
 				}
 				
-				if (sortOrder != -1) {
+				if (frontIndex != -1) {
 					// Nearest-opponent boxes hit a single target and return to the pool straight
 					// away instead of waiting for their duration.
-					targetCharacterHurBoxArray[sortOrder].Damage(damageInfo);
+					targetCharacterHurBoxArray[frontIndex].Damage(damageInfo);
 					
 					//返回池
 					ResourceManager.Instance.ReturnObjectToPool(gameObject);
 					
 					targetHashSet.Clear();
 					
-					DealWithBuffIfExist(targetCharacterHurBoxArray[sortOrder].Character);
+					DealWithBuffIfExist(targetCharacterHurBoxArray[frontIndex].Character);
 				}
 				
 			} else {
