@@ -31,9 +31,9 @@ public class GoldPanel : MonoBehaviour
 
 		oldGoldInt = oldGold;
 
-        // cost is positive for a gain and negative for a loss; the over-999999 branch of Update
-        // spreads it over the animation.
-        cost = newGold - oldGold;
+        // goldChange is positive for a gain and negative for a loss; the over-999999 branch of
+        // Update spreads it over the animation.
+        goldChange = newGold - oldGold;
 		delta = 0;
 
         tip.gameObject.SetActive(true);
@@ -78,7 +78,7 @@ public class GoldPanel : MonoBehaviour
 
     bool play = false;
 
-    int cost = 0;
+    int goldChange = 0;
 
     float delta = 0;
 
@@ -121,12 +121,12 @@ public class GoldPanel : MonoBehaviour
 
 
                 }
-                //直接加上 cost 大概需要0.5s 每0.5s变化一次
+                //直接加上 goldChange 大概需要0.5s 每0.5s变化一次
                 else {
-                    // Adds the share of cost that one frame is of 0.5 s; at 60 fps and cost 600
-                    // that is 600 / 30 = 20 per frame.
-                    delta += cost / (0.5f / Time.deltaTime);
-                    oldGoldInt = (int)(StrategyGameData.Instance.profile.Gold - cost +  delta);
+                    // Adds the share of goldChange that one frame is of 0.5 s; at 60 fps and
+                    // goldChange 600 that is 600 / 30 = 20 per frame.
+                    delta += goldChange / (0.5f / Time.deltaTime);
+                    oldGoldInt = (int)(StrategyGameData.Instance.profile.Gold - goldChange +  delta);
                     goldText.text = oldGoldInt + "";
                     tip.gameObject.SetActive(true);
 

@@ -164,7 +164,7 @@ public class HomeSceneMainMenuView : BaseView
             setupImage.SetNativeSize();
         }
         // Must run after the buttons above are found, or AddListener would hit null references.
-        OnButtonClick();
+        AddButtonListeners();
     }
 
     public override void OnEnter(BaseContext context)
@@ -290,7 +290,7 @@ public class HomeSceneMainMenuView : BaseView
         }
     }
 
-    void OnButtonClick()
+    void AddButtonListeners()
     {
         buyCoinButton.onClick.AddListener(BuyCoin);
         googlePlayButton.onClick.AddListener(DisplayGooglePlay);

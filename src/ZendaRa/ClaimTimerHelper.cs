@@ -30,14 +30,14 @@ namespace ZendaRa
 				ClaimTimerObject[] timers = ZendaRaData.Instance.claimTimerArray;
 				
 				foreach (ClaimTimerObject timer in timers) {
-					ClaimTimerType t = timer.timerType;
+					ClaimTimerType timerType = timer.timerType;
 					// With duplicate types the first entry wins. Later ones are logged and never
 					// get Init.
-					if(timerDic.ContainsKey(t)){
-						Debug.Log("Timer已经被添加，类型："+t);
+					if(timerDic.ContainsKey(timerType)){
+						Debug.Log("Timer已经被添加，类型："+timerType);
 					}else{
 						timer.Init();
-						timerDic.Add(t, timer);
+						timerDic.Add(timerType, timer);
 					}
 				}
 

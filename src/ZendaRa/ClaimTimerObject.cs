@@ -50,14 +50,14 @@ namespace ZendaRa {
 				//有两种情况
 				//1 startAvailable == true 的时候，代表可以马上领取道具，所以要将记录设置为当前之前的一个周期
 				//2 startAvailable == false 的时候，代表进度清零（刚下载游戏的时候）需要设置转台
-				int temp;
+				int initialTimeStamp;
 				if(startAvailable){
-					temp=curTimeStamp-period;
+					initialTimeStamp=curTimeStamp-period;
 				}else{
-					temp=curTimeStamp;
+					initialTimeStamp=curTimeStamp;
 				}
 					
-				PlayerPrefs.SetInt(keyTimeStamp, temp);
+				PlayerPrefs.SetInt(keyTimeStamp, initialTimeStamp);
 			}
 			
 			if (PlayerPrefs.HasKey(keyContinuePeriods)){

@@ -42,11 +42,11 @@ namespace ZendaRa
 
             // Fewer days is the better score, and a stored 0 means no score yet.
             int days = StrategyGameData.Instance.profile.AccumulatedDay;
-            int localMaxDay = PlayerPrefs.GetInt("historybestscore", 0);
+            int localBestDay = PlayerPrefs.GetInt("historybestscore", 0);
 
             // Ties also rewrite and resubmit the score. With a best of 12 and a run of 10, both
             // labels show 10 and 10 is saved.
-            if (days <= localMaxDay)
+            if (days <= localBestDay)
             {
                 PlayerPrefs.SetInt("historybestscore", days);
                 finalDayText.text = days + string.Empty;
@@ -60,7 +60,7 @@ namespace ZendaRa
 
                 // On the first recorded clear, days is saved and submitted even though it exceeds
                 // the stored 0. For example, a stored 0 and a run of 15 save 15.
-                if (localMaxDay == 0)
+                if (localBestDay == 0)
                 {
                     bestDayText.text = days + string.Empty;
                     PlayerPrefs.SetInt("historybestscore", days);
@@ -68,7 +68,7 @@ namespace ZendaRa
                 }
                 else
                 {
-                    bestDayText.text = localMaxDay + string.Empty;
+                    bestDayText.text = localBestDay + string.Empty;
                 }
                 describeText.text = LTLocalization.GetText("40");
             }

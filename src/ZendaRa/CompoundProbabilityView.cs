@@ -42,7 +42,7 @@ namespace ZendaRa
         /// <summary>
         /// Added per ad watched, which is ten percentage points.
         /// </summary>
-        const float SUCCESSRATE = 0.1f;
+        const float SUCCESS_RATE_PER_AD = 0.1f;
 
         string characterId;
         int index;
@@ -181,7 +181,7 @@ namespace ZendaRa
                     // below caps only the local value used for the label and the roll. For
                     // example, 0.95 becomes 1.05 in the data but shows as 100%.
                     successRate = composeDataList[i].successRate;
-                    successRate = successRate + SUCCESSRATE;
+                    successRate = successRate + SUCCESS_RATE_PER_AD;
                     StrategyGameKit.StrategyGameData.Instance.characterComposeDataList[i].successRate = successRate;
                     index = i;
                     break;
@@ -201,10 +201,10 @@ namespace ZendaRa
             AudioManager.Instance.PlayTone(ToneType.UI_Click);
             // Unity's float Range includes both ends. A rate of 0.3 succeeds on rolls up to 30,
             // and a rate of 1 always succeeds.
-            float probability = UnityEngine.Random.Range(0f, 100f);
+            float roll = UnityEngine.Random.Range(0f, 100f);
             bool success = false;
 
-            if (probability <= successRate * 100)
+            if (roll <= successRate * 100)
             {
                 success = true;
             }

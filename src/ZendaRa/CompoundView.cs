@@ -66,7 +66,7 @@ namespace ZendaRa
         private bool flying;
         private float lerpPositionX;
         private float lerpPositionY;
-        private GameObject x;
+        private GameObject noRecipeMark;
         private Outline bag1;
         private Outline bag2;
         public int bagTapIndex;
@@ -216,7 +216,7 @@ namespace ZendaRa
             tip = transform.Find("CompoundPanel/Tip").GetComponent<Text>();
             bag1 = transform.Find("BagPanel/Bag1Tabspec/Text").GetComponent<Outline>();
             bag2 = transform.Find("BagPanel/Bag2Tabspec/Text").GetComponent<Outline>();
-            x = transform.Find("CompoundPanel/x").gameObject;
+            noRecipeMark = transform.Find("CompoundPanel/x").gameObject;
             // For aspect between 1.45 and 1.61, children from index 1 to childCount-2 are scaled
             // to 0.85. The first and last children are left alone, so their order in the hierarchy
             // matters.
@@ -480,8 +480,8 @@ namespace ZendaRa
             SitInTheRightSeat();
             // Shop icons are created after the slot rebuild so they are not caught by its cleanup,
             // then hidden until pressed.
-            Instantiate(0);
-            Instantiate(1);
+            InstantiateShopItem(0);
+            InstantiateShopItem(1);
             HideColor(0);
             HideColor(1);
             RefreshLight(false, BelongTo.NONE, -1);
@@ -536,11 +536,11 @@ namespace ZendaRa
             if (GetModelIdByCompoundMaterial().Equals(string.Empty) && PlayerPrefs.HasKey("Compound_1") &&
                 PlayerPrefs.HasKey("Compound_2"))
             {
-                x.SetActive(true);
+                noRecipeMark.SetActive(true);
             }
             else
             {
-                x.SetActive(false);
+                noRecipeMark.SetActive(false);
             }
         }
 
@@ -1030,7 +1030,7 @@ namespace ZendaRa
         /// uses "101". Shop icons are flagged isShopMoster so SitInTheRightSeat does not destroy
         /// them.
         /// </summary>
-        public void Instantiate(int shopIndex)
+        public void InstantiateShopItem(int shopIndex)
         {
             GameObject item = Instantiate(monsterIconPrefab, shopPoint[shopIndex]);
             item.transform.localPosition = Vector3.zero;

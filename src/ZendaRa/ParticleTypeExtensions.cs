@@ -20,9 +20,9 @@ namespace ZendaRa
         /// <summary>
         /// A cast integer with no matching enum member throws KeyNotFoundException.
         /// </summary>
-        public static string AsString (this ParticleType state)
+        public static string AsString (this ParticleType type)
         {
-            return particleTypesAsStrings [(int)state];
+            return particleTypesAsStrings [(int)type];
         }
     }
 }
